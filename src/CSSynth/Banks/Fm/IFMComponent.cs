@@ -1,0 +1,8 @@
+/*
+ * A component of the FM bank that turns one double into another through doProcess.
+ */
+namespace CSSynth.Banks.Fm {
+	public interface IFMComponent {
+		double doProcess(double value);
+	}
+}

@@ -1,0 +1,10 @@
+/*
+ * A wave chunk that reports its type, its ID string and its size.
+ */
+namespace CSSynth.Wave {
+	public interface IChunk {
+		WaveHelper.WaveChunkType GetChunkType();
+		string GetChunkId();
+		int GetChunkSize();
+	}
+}

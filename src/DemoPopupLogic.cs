@@ -1,0 +1,12 @@
+/*
+ * Declares a callback that takes no arguments and the two popup button layouts.
+ */
+using ANT_PopupSpace;
+
+public delegate void NoParamCallback();
+
+public enum DemoPopupType
+{	
+	OK,
+	YES_NO
+}

@@ -1,0 +1,15 @@
+/*
+ * Declares a callback that receives the controller and picks between two UI systems.
+ */
+using UnityEngine;
+
+public delegate void SSCallBackDelegate(SSController ctrl);
+
+/// <summary>
+/// UI type: uGUI (UGUI) or nGUI (NGUI)
+/// </summary>
+public enum UIType
+{
+	uGUI,
+	nGUI
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class xukeClicke : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+        Button button = GetComponent<Button>();
+        button.onClick.AddListener(OnClick);
+	}
+
+    public void OnClick()
+    {
+        AndroidJavaClass activityclass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject activity = activityclass.GetStatic<AndroidJavaObject>("currentActivity");
+        activity.Call("setUntyyisi", new object[] { "This is Unity info." });
+    }
+}
