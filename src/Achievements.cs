@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Sigtrap.Relays;
 using Parse;
-using Sigtrap.Relays;
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -2,12 +2,10 @@ using System.Collections;
 using System.Collections.Generic;
 using Parse;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.UI;
 using System.Linq;
 using DG.Tweening;
 using System;
-using UnityParseHelpers;
 using UnityEngine.UI.Extensions;
 
 public class DailyChellengeScreen : SSController

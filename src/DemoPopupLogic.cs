@@ -1,7 +1,6 @@
 /*
  * Declares a callback that takes no arguments and the two popup button layouts.
  */
-using ANT_PopupSpace;
 
 public delegate void NoParamCallback();
 

@@ -1,12 +1,9 @@
-using Assets.Scripts;
 using Caltevia;
 using Caltevia.Analytics;
 using Caltevia.Utils;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Networking;
 using DG.Tweening;
-using SmartLocalization;
 
 public class LoadingSong : SSController
 {

@@ -285,7 +285,6 @@ public class Result : SSController
 			StoreHelper.Instance.GiveRuby (rubby);
 		}
 		p.Exp += xpBonus + xpInMod;		
-		p.Ruby += rubby;
 
 		SharedData.onXpChange = true;
 		SharedData.SaveUserProfile (p);

@@ -11,7 +11,6 @@ using Parse;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Facebook.Unity;
 using Caltevia.MagicPiano.Store;
 using Caltevia.MagicPiano;
 public class SideMenuCtrl : MonoBehaviour

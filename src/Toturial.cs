@@ -3,7 +3,6 @@ using UnityEngine;
 using Caltevia.Games.MagicPiano;
 using DG.Tweening;
 using Caltevia.MagicPiano.Store;
-using Facebook.Unity;
 using System;
 
 public class Toturial : MonoBehaviour
