@@ -1,0 +1,101 @@
+// Stands in for the Unity engine's WWW and Caching: a real fetch (http/https or file://) on a background task.
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWW : CustomYieldInstruction, IDisposable
+	{
+		static readonly HttpClient http = new HttpClient();
+		volatile bool done;
+		byte[] data;
+		string err;
+		AssetBundle bundle;
+
+		public readonly string url;
+		public bool isDone { get { return done; } }
+		public float progress { get { return done ? 1f : 0f; } }
+		public string error { get { return done ? err : null; } }
+		public byte[] bytes { get { return data ?? new byte[0]; } }
+		public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
+		public AssetBundle assetBundle { get { return bundle ?? (bundle = done && err == null ? AssetBundle.LoadFromMemory(bytes) : null); } }
+		public override bool keepWaiting { get { return !done; } }
+
+		public WWW(string url) : this(url, null) { }
+
+		WWW(string url, string cacheFile)
+		{
+			this.url = url;
+			Task.Run(async () => {
+				try {
+					if (cacheFile != null && File.Exists(cacheFile)) data = File.ReadAllBytes(cacheFile);
+					else {
+						await Fetch(Map(url));
+						if (cacheFile != null && err == null) {
+							Directory.CreateDirectory(Path.GetDirectoryName(cacheFile));
+							File.WriteAllBytes(cacheFile, data);
+						}
+					}
+				} catch (Exception e) {
+					err = e.InnerException?.Message ?? e.Message;
+				}
+				done = true;
+			});
+		}
+
+		// UNITY_URL_MAP "from=to;from2=to2": the first matching prefix is rewritten.
+		static string Map(string url)
+		{
+			foreach (var pair in (Environment.GetEnvironmentVariable("UNITY_URL_MAP") ?? "").Split(';')) {
+				int i = pair.IndexOf('=');
+				if (i > 0 && url.StartsWith(pair.Substring(0, i), StringComparison.Ordinal))
+					return pair.Substring(i + 1) + url.Substring(i);
+			}
+			return url;
+		}
+
+		async Task Fetch(string url)
+		{
+			if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) {
+				data = File.ReadAllBytes(new Uri(url).LocalPath);
+				return;
+			}
+			if (!url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) && !url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+				throw new ArgumentException("Unsupported URL: " + url);
+			using (var response = await http.GetAsync(url)) {
+				data = await response.Content.ReadAsByteArrayAsync();
+				if (!response.IsSuccessStatusCode) err = (int)response.StatusCode + " " + response.ReasonPhrase;
+			}
+		}
+
+		public AudioClip GetAudioClip()
+		{
+			return new AudioClip(Path.GetFileNameWithoutExtension(url.Split('?')[0]));
+		}
+
+		public void Dispose() { }
+
+		internal static string CacheFolder { get { return Path.Combine(Application.persistentDataPath, "wwwcache"); } }
+
+		// One copy per URL and version under persistentDataPath/wwwcache.
+		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc = 0)
+		{
+			var key = Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(url)));
+			return new WWW(url, Path.Combine(CacheFolder, key + "_" + version));
+		}
+	}
+
+	public static class Caching
+	{
+		public static bool ready { get { return true; } }
+		public static bool ClearCache()
+		{
+			if (Directory.Exists(WWW.CacheFolder)) Directory.Delete(WWW.CacheFolder, true);
+			return true;
+		}
+	}
+}
