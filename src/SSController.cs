@@ -13,3 +13,22 @@ public enum UIType
 	uGUI,
 	nGUI
 }
+
+public class SSController : MonoBehaviour
+{
+	public virtual void OnEnableFS()
+	{
+	}
+
+	public virtual void OnEnable()
+	{
+	}
+
+	public virtual void OnDisable()
+	{
+	}
+
+	public virtual void OnSet(object data)
+	{
+	}
+}
