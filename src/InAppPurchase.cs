@@ -1,5 +1,6 @@
 using Caltevia;
 using Caltevia.Utils;
+using Caltevia.MagicPiano.Store;
 using UnityEngine;
 
 public class InAppPurchase : SSController
@@ -12,18 +13,18 @@ public class InAppPurchase : SSController
 
     public void BuyRubySmallPack()
     {
-		
+		StoreHelper.Instance.BuyCurrencyPackage("ruby_small_pack");
     }
 
     public void BuyRubyMediumPack()
     {
-		
+		StoreHelper.Instance.BuyCurrencyPackage("ruby_medium_pack");
     }
 
     public void RestoreBtnTap()
     {
         Debug.Log("restore iventory");
-       
+        StoreHelper.RestorePurchases();
     }
     
     public void Close()

@@ -54,6 +54,7 @@ public class PopUpBuyItem : SSController
 	void FinishBuyItem (bool isSusscess, string megss)
 	{
 		if (isSusscess) {
+			StoreHelper.Instance.SaveStoreData ();
 			SceneController.Instance.ChangeScene ("SelectMod");
     	
   	} else {
@@ -63,6 +64,7 @@ public class PopUpBuyItem : SSController
 
 	public void BuyRubyPack ()
 	{
+		SceneController.Instance.ChangeScene ("InAppPurchase");
 	}
 
 	private void UploadIntoServerAndLocal ()

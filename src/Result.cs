@@ -169,6 +169,12 @@ public class Result : SSController
 
 	public void OnBuyVIPButtonClicked ()
 	{
+		Billing.Purchase ("vip", (bool paid) => {
+			if (paid) {
+				StoreControl.buyVIP = true;
+				ShowHideRemoveAdsBtn ();
+			}
+		});
 	}
 
 	void RunScore ()

@@ -22,6 +22,7 @@ public class SettingScreenCtrl : SSController
 	public void RestoreBtnTap ()
 	{
 		Debug.Log ("restore iventory");
+		StoreHelper.RestorePurchases ();
 	}
 
 

@@ -169,6 +169,7 @@ public class SongsBook : SSController
 
 	public void OnChoosePianoBtnTap()
 	{
+		SceneController.Instance.ChangeScene("ChoosePiano");
 	}
 
 	public void PlayGame(SongDataModel s)

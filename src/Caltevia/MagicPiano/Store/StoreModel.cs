@@ -49,6 +49,8 @@ namespace Caltevia.MagicPiano.Store
 
 		private static readonly string STORE_FILE_NAME = "storemodel";
 
+		private static readonly Dictionary<string, int> RUBY_PACKS = new Dictionary<string, int> { { "ruby_small_pack", 100 }, { "ruby_medium_pack", 300 } };
+
 		/// <summary>
 		/// Gets the instance.
 		/// </summary>
@@ -204,7 +206,21 @@ namespace Caltevia.MagicPiano.Store
 
 		public void BuyCurrencyPackage (string packItemID)
 		{
-			
+			Billing.Purchase (packItemID, (bool paid) => {
+				if (paid)
+					GiveRuby (RUBY_PACKS [packItemID]);
+			});
+		}
+
+		public static void RestorePurchases ()
+		{
+			Billing.Restore ((List<string> ids) => {
+				if (ids.Contains ("vip"))
+					StoreControl.buyVIP = true;
+				Instance.MarkItemAsPurchased (ids);
+				Instance.SaveStoreData ();
+				SSSceneManager.Instance.PopUp ("PopUpRestore", "已恢复 " + ids.Count + " 项购买");
+			});
 		}
 
 		public int GetRubyBalance ()

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CategoryCallBackCellHandle : MonoBehaviour
+{
+	public GameObject highlight;
+
+	public void ActiveBtn(bool active)
+	{
+		highlight.SetActive(active);
+	}
+}
