@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Caltevia.Games.MagicPiano
+{
+	// Turns notes into combos (one per start time), shared by Toturial and MagicPianoGamePlay
+	public static class NoteComboBuilder
+	{
+		public static SortedDictionary<float, NoteCombo> Build (List<NoteData> notesDatas, GameObject noteComboPrefab, Transform noteContainer, GameObject[] notePrefabs, bool centred, int minNote, float halfNumNote, float distancePerNoteUnit)
+		{
+			/*Order by comboNoteID from index smaller to greater*/
+			notesDatas.Sort (new SortNote ());
+
+			int size = notesDatas.Count;
+			int num = 1;
+
+			/*Create hashtimenote */
+			SortedDictionary<float, int> hashTimeNote = new SortedDictionary<float, int> ();
+			for (int i = 0; i < size; i++) {
+				var timeKey = notesDatas [i].timeAppear;
+
+				if (!hashTimeNote.ContainsKey (timeKey)) {
+					hashTimeNote.Add (timeKey, 1);
+				} else {
+					hashTimeNote [timeKey] = hashTimeNote [timeKey] + 1;
+				}
+			}
+			/*Create combolist to associated with same timeAppear with each note */
+			SortedDictionary<float, NoteCombo> comboList = new SortedDictionary<float, NoteCombo> ();
+			for (int i = 0; i < size; i++) {
+				var timeKey = notesDatas [i].timeAppear;
+
+				NoteCombo combo;
+				if (!comboList.ContainsKey (timeKey)) {
+					var iTempGameObject = noteComboPrefab.Spawn (noteContainer);
+					combo = iTempGameObject.GetComponent<NoteCombo> ();
+					combo.transform.localPosition = Vector3.zero;
+					comboList.Add (timeKey, combo);
+				} else {
+					combo = comboList [timeKey];
+				}
+
+				combo.timeAppear = timeKey;
+
+				if (hashTimeNote [timeKey] >= (int)SharedData.rank && combo.NumNoteExisted >= (int)SharedData.rank) {
+					combo.GetLastNote ().noteID.Add (notesDatas [i].nodeID);
+				} else {
+					if (hashTimeNote [timeKey] <= (int)SharedData.rank) {
+						num = hashTimeNote [timeKey];
+					} else {
+						num = (int)SharedData.rank;
+					}
+
+					Note iNote = notePrefabs [Mathf.Min (num, 4) - 1].Spawn (combo.transform).GetComponent<Note> ();
+
+					Vector3 pos = Vector3.zero;
+
+					if (centred) {
+						pos.x = 0f;
+					} else {
+						pos.x = (((float)notesDatas [i].nodeID) - (float)minNote - halfNumNote) * distancePerNoteUnit * 0.6f;
+					}
+
+					pos.y = 0f;
+
+					iNote.transform.localPosition = pos;
+					iNote.noteID.Add (notesDatas [i].nodeID);
+					//Add note into combo
+					combo.AddNote (iNote);
+				}
+			}
+			return comboList;
+		}
+	}
+}

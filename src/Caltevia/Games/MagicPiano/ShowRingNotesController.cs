@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Caltevia.Games.MagicPiano
+{
+	public class ShowRingNotesController : MonoBehaviour
+	{
+	}
+}
