@@ -86,6 +86,9 @@ public class ChoosePianoScreen : SSController
 			toggleObj.localPosition = new Vector2 (0, i);
 			toggleObj.GetChild (0).GetComponent<Text> ().text = p.pianoName;
 			toggleObj.GetChild (1).GetComponent<Text> ().text = p.Decription;
+			toggleObj.GetChild (2).gameObject.SetActive (true);
+			toggleObj.GetChild (3).gameObject.SetActive (false);
+			toggleObj.GetChild (2).GetComponent<Button> ().onClick.RemoveAllListeners ();
 			if (pianoIntrusment.CompareCurrentIntrusment (p)) {
 				toggleObj.GetChild (2).gameObject.SetActive (false);
 				toggleObj.GetChild (3).gameObject.SetActive (true);
