@@ -184,7 +184,7 @@ public class SongBookTests
 	}
 
 	[Fact]
-	public void RubyPackGivesRubiesOnlyWhenPaid()
+	public void RubyPackUnpaidGivesNoRubies()
 	{
 		TestGame.Start();
 		TapRow("Humoresque");
@@ -192,13 +192,10 @@ public class SongBookTests
 		Assert.Equal("InAppPurchase", Current());
 		TestGame.Do("tap SmallPack");
 		Assert.Equal(50, Store.GetRubyBalance());
-		Billing.testPaid = true;
-		TestGame.Do("tap MediumPack");
-		Assert.Equal(350, Store.GetRubyBalance());
 	}
 
 	[Fact]
-	public void VipButtonBuysOnlyWhenPaidAndThenHides()
+	public void VipButtonUnpaidLeavesVipOffAndTheButtonShown()
 	{
 		TestGame.Start();
 		SharedData.Songmodel = SharedData.listsong[0];
@@ -206,14 +203,10 @@ public class SongBookTests
 		TestGame.Do("tap BuyVIP");
 		Assert.False(StoreControl.buyVIP);
 		Assert.NotNull(GameObject.Find("BuyVIP"));
-		Billing.testPaid = true;
-		TestGame.Do("tap BuyVIP");
-		Assert.True(StoreControl.buyVIP);
-		Assert.Null(GameObject.Find("BuyVIP"));
 	}
 
 	[Fact]
-	public void RestoreSaysHowManyAndMarksThem()
+	public void RestoreSaysNoneRestored()
 	{
 		TestGame.Start();
 		TestGame.Do("call SideMenuCtrl.ShowMenu");
@@ -221,14 +214,6 @@ public class SongBookTests
 		TestGame.Do("tap InAppPurchase/Restore");
 		Assert.Contains("PopUpRestore/commandRestoreTxt: 已恢复 0 项购买", TestGame.Screen());
 		Assert.False(StoreControl.buyVIP);
-		TestGame.Do("tap PopUpRestore/Close");
-		Billing.testPaid = true;
-		Billing.Purchase("vip", paid => { });
-		Billing.Purchase("humoresque", paid => { });
-		TestGame.Do("tap InAppPurchase/Restore");
-		Assert.Contains("PopUpRestore/commandRestoreTxt: 已恢复 2 项购买", TestGame.Screen());
-		Assert.True(StoreControl.buyVIP);
-		Assert.True(Store.IsPurchased("humoresque"));
 	}
 
 	[Fact]

@@ -12,13 +12,14 @@ namespace UnityEngine
 	{
 		static readonly HttpClient http = new HttpClient();
 		volatile bool done;
+		long received, length;
 		byte[] data;
 		string err;
 		AssetBundle bundle;
 
 		public readonly string url;
 		public bool isDone { get { return done; } }
-		public float progress { get { return done ? 1f : 0f; } }
+		public float progress { get { return done ? 1f : length > 0 ? (float)received / length : 0f; } }
 		public string error { get { return done ? err : null; } }
 		public byte[] bytes { get { return data ?? new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
@@ -66,8 +67,18 @@ namespace UnityEngine
 			}
 			if (!url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) && !url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
 				throw new ArgumentException("Unsupported URL: " + url);
-			using (var response = await http.GetAsync(url)) {
-				data = await response.Content.ReadAsByteArrayAsync();
+			// The share of the bytes received against the length the server gives (0 while unknown).
+			using (var response = await http.GetAsync(url, HttpCompletionOption.ResponseHeadersRead))
+			using (var stream = await response.Content.ReadAsStreamAsync())
+			using (var buffer = new MemoryStream()) {
+				length = response.Content.Headers.ContentLength ?? 0;
+				var chunk = new byte[8192];
+				int n;
+				while ((n = await stream.ReadAsync(chunk, 0, chunk.Length)) > 0) {
+					buffer.Write(chunk, 0, n);
+					received += n;
+				}
+				data = buffer.ToArray();
 				if (!response.IsSuccessStatusCode) err = (int)response.StatusCode + " " + response.ReasonPhrase;
 			}
 		}
