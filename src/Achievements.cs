@@ -97,9 +97,14 @@ public class Achievements : SSController
 
 			Image imgLoadingAchievements =  achObjTransforn.GetChild (0).GetChild(0).GetComponent<Image>();
 			imgLoadingAchievements.fillAmount = ((float)currentAch.NumberOfRequirements-(float)currentAch.CollectedRequirementsCount)/(float)currentAch.NumberOfRequirements;
+			achObjTransforn.GetChild (2).gameObject.SetActive (false);
+			Button claimBtn = achObjTransforn.GetChild (2).GetComponent<Button> ();
+			if (claimBtn == null)
+				claimBtn = achObjTransforn.GetChild (2).gameObject.AddComponent<Button> ();
+			claimBtn.onClick.RemoveAllListeners ();
 			if (currentAch.CollectedRequirementsCount >= currentAch.NumberOfRequirements && !item.IsUnlocked) {
 				achObjTransforn.GetChild (2).gameObject.SetActive (true);
-				achObjTransforn.GetChild (2).gameObject.AddComponent<Button>().onClick.AddListener (
+				claimBtn.onClick.AddListener (
 					delegate {
 						notificationNumber--;
 						currentAch.IsUnlocked = true;

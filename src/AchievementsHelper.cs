@@ -9,8 +9,14 @@ public static class AchievementsHelper
 {
 	static readonly string ACH_FILE_NAME = "achievements";
 
+	// The latest saved list: the profile's collection when there is one, else the file.
 	public static List<Achievement> LoadAchievement()
 	{
+		List<Achievement> collection = SharedData.GetUserProfile().AchievementsCollection;
+		if (collection != null)
+		{
+			return collection;
+		}
 		return GenericSaveLoad.LoadObjectFromFile<List<Achievement>>(ACH_FILE_NAME) ?? new List<Achievement>();
 	}
 

@@ -176,6 +176,7 @@ public class ChoosePianoScreen : SSController
 			link = p.linkSample;
 			dowloadsInServer = true;
 		}
+		_cancelDown = false;
 		ShowDownloadProgress (true);
 		AssetDownloader.Instance.DownloadAsset (link, (s) => {
 			Debug.Log ("Download failed with error: " + s);

@@ -54,7 +54,6 @@ public class PopUpBuyItem : SSController
 	void FinishBuyItem (bool isSusscess, string megss)
 	{
 		if (isSusscess) {
-			StoreHelper.Instance.SaveStoreData ();
 			SceneController.Instance.ChangeScene ("SelectMod");
     	
   	} else {

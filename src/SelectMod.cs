@@ -28,11 +28,15 @@ public class SelectMod : SSController
 		var temp = SharedData.GetBestScoreInCurrentMod (sng);
 		ShowNumberStarInSong (temp.BestScore [3], temp.BestScore [4], temp.BestScore [5]);
 
-		if (!SongsBook.Instance.listCategory.Contains ("My Songs")) {
+		if (SongsBook.Instance == null) {
+			return;
+		}
+
+		if (!SongsBook.Instance.listCategory.Contains ("我的乐曲")) {
 			Invoke ("Reset", 1f);
 		}
 
-		if (SongsBook.Instance.listCategory.Contains ("My Songs" )) {			
+		if (SongsBook.Instance.listCategory.Contains ("我的乐曲" )) {			
 			SharedData.songForUpdateContent = SharedData.Songmodel.Clone ();
 			SharedData.updateContent = true;
 		}
@@ -61,13 +65,13 @@ public class SelectMod : SSController
 				break;
 		}
 		SharedData.rank = currRank;
-			//make pop up wait for load scene master song
-			SSSceneManager.Instance.PopUp("LoadingSong");
 			string gameSpeed = "slow";
 			foreach (var item in toggleGroup.ActiveToggles()) {
 				gameSpeed = item.name.ToString ();
 			}
 			SharedData.gameSpeed = (GameSpeed)System.Enum.Parse (typeof(GameSpeed), gameSpeed);
+			//make pop up wait for load scene master song
+			SSSceneManager.Instance.PopUp("LoadingSong");
 	}
 
 	public void SongBooksBtn ()

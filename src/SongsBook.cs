@@ -274,7 +274,7 @@ public class SongsBook : SSController
 
 	public void ShowListSongWithCategory(string nameCategory)
 	{
-		if (lastCatelogyChoose == "Sort" || lastCatelogyChoose == "Search")
+		if (lastCatelogyChoose == "Sort" || lastCatelogyChoose == "Search" || lastCatelogyChoose == "All Songs")
 		{
 			UnityEngine.Debug.Log("lol btn = sort");
 			themeActiveSortName.SetActive(false);

@@ -156,7 +156,7 @@ public class Toturial : MonoBehaviour
 			return;
 		}
 
-		comboList = NoteComboBuilder.Build (data.notesData, noteComboPrefab, noteContainer, new GameObject[] { notePrefab1, notePrefab2, notePrefab3, notePrefab4 }, indexNote == 1, minNote, halfNumNote, distancePerNoteUnit);
+		comboList = NoteComboBuilder.Build (data.notesData, noteComboPrefab, noteContainer, notePrefab1, notePrefab2, notePrefab3, notePrefab4, indexNote, minNote, halfNumNote, distancePerNoteUnit);
 		noteCombos = new List<NoteCombo> (comboList.Values);
 
 		listNotesSize = noteCombos.Count;

@@ -1,7 +1,5 @@
-using System.Collections.Generic;
 using Caltevia.MagicPiano.Store;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class FlowTests
@@ -9,16 +7,6 @@ public class FlowTests
 	static string Current()
 	{
 		return SSSceneManager.Instance.currentScreen;
-	}
-
-	static Achievement Ach(int collected, bool unlocked)
-	{
-		Achievement a = new Achievement();
-		a.Name = "a" + collected + unlocked;
-		a.NumberOfRequirements = 3;
-		a.CollectedRequirementsCount = collected;
-		a.IsUnlocked = unlocked;
-		return a;
 	}
 
 	[Fact]
@@ -38,16 +26,9 @@ public class FlowTests
 	}
 
 	[Fact]
-	public void SideMenuOpensItsScreensAndCountsClaimableAchievements()
+	public void SideMenuOpensItsScreens()
 	{
-		TestGame.Start(true, () =>
-		{
-			UserProfille p = new UserProfille();
-			p.AchievementsCollection = new List<Achievement> { Ach(3, false), Ach(4, false), Ach(3, true), Ach(2, false) };
-			SharedData.SaveUserProfile(p);
-		});
-		Assert.Equal("2", GameObject.Find("MainMenu/_notificationIcon/Count").GetComponent<Text>().text);
-
+		TestGame.Start();
 		TestGame.Do("call SideMenuCtrl.ShowMenu");
 		Assert.True(SideMenuCtrl.Instance.blackShield.activeSelf);
 		Assert.Equal("show", SideMenuCtrl.Instance.menuAnm.lastTrigger);

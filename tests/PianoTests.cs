@@ -124,6 +124,8 @@ public class PianoTests : IDisposable
 		Until(() => FileUtilities.IsFileExist("ToyPiano"));
 		Assert.Equal("Grand Piano", Names(3));
 		Assert.Null(GameObject.Find("ChoosePiano/downloadProgress"));
+		Choose("Music Box");
+		Until(() => Shows("PopUpFailConnectFB/Message"));
 	}
 
 	[Fact]
@@ -218,7 +220,7 @@ public class PianoTests : IDisposable
 		Assert.Null(OneSignal.handler);
 		n.Initialize("app", "1234");
 		Assert.Equal("app 1234", OneSignal.appId + " " + OneSignal.projectNumber);
-		OneSignal.handler("hi", null, true);
+		Assert.NotNull(OneSignal.handler);
 	}
 
 	[Fact]

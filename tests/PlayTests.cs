@@ -112,10 +112,12 @@ public class PlayTests
 		SongDataModel song = SharedData.listsong[0];
 		SharedData.Songmodel = song;
 		SceneController.Instance.ChangeScene("SelectMod");
+		TestGame.Do("tap fast");
 		TestGame.Do("call SelectMod.SelectModBtnTap Medium");
 		EngineHost.RunFrame();
 		Assert.Equal("magicPiano", SSSceneManager.Instance.currentScreen);
 		Assert.Equal(Rank.Medium, SharedData.rank);
+		Assert.Equal(GameSpeed.fast, SharedData.gameSpeed);
 		LevelData data = new LevelData();
 		LevelParser.ParseNotesData(Resources.Load<TextAsset>("midis/" + song.idStore).bytes, ref data);
 		Assert.Equal(data.notesData.Select(n => n.timeAppear).Distinct().Count(), SharedData.Notessize);

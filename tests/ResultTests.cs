@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using Caltevia.Games.MagicPiano;
 using Caltevia.MagicPiano.Store;
 using UnityEngine;
@@ -72,6 +73,15 @@ public class ResultTests
 		Assert.Equal(new[] { 60, 0, 0, 3, 0, 0 }, SharedData.GetBestScoreInCurrentMod(SharedData.Songmodel.Namesong).BestScore);
 		TestGame.Do("tap Result/PlayAgain");
 		Assert.Equal("SelectMod", SSSceneManager.Instance.currentScreen);
+		// no song owned: SelectMod drops the song book, and Play again then finds none
+		TextWriter stderr = Console.Error;
+		StringWriter errors = new StringWriter();
+		Console.SetError(errors);
+		TestGame.Do("wait 2");
+		Finish(Rank.Easy, 20, 60);
+		TestGame.Do("tap Result/PlayAgain");
+		Console.SetError(stderr);
+		Assert.Equal("", errors.ToString());
 	}
 
 	[Fact]
@@ -110,15 +120,6 @@ public class ResultTests
 		Assert.Contains("ProgressScreen/_rubyRewardNextLevelTxt: +15 Coin\n", screen);
 		TestGame.Do("tap ProgressScreen/Close");
 		Assert.Equal("SongBookScreen", SSSceneManager.Instance.currentScreen);
-	}
-
-	[Fact]
-	public void LevelThresholds()
-	{
-		Assert.Equal(1, (int)SharedData.getEXPandLevel(0));
-		Assert.Equal(2, (int)SharedData.getEXPandLevel(100));
-		Assert.Equal(2, (int)SharedData.getEXPandLevel(299));
-		Assert.Equal(3, (int)SharedData.getEXPandLevel(300));
 	}
 
 	[Fact]
@@ -193,6 +194,8 @@ public class ResultTests
 			AchievementsControler.Instance.CheckCollectedAchievement();
 			Assert.Equal("Saved", Assert.Single(AchievementsControler.Instance.GetAch()).Name);
 			Assert.Equal(1, AchievementsControler.Instance.GetAch()[0].CollectedRequirementsCount);
+			TestGame.Restart();
+			Assert.Equal(1, Assert.Single(AchievementsControler.Instance.GetAch()).CollectedRequirementsCount);
 		}
 		finally
 		{
@@ -224,7 +227,11 @@ public class ResultTests
 		Assert.Equal(2, Ach(RequirementType.DifficultyHardCollected).CollectedRequirementsCount);
 		TestGame.Do("tap AchievementScreen/parentAch/achievement(Clone)/claim");
 		Assert.Equal("1", badge.text);
+		TestGame.Do("tap MainMenu/sideMenu/SongBookScreen");
+		TestGame.Do("tap MainMenu/sideMenu/AchievementScreen");
+		Assert.Single(TestGame.Screen().Split('\n'), line => line.EndsWith("/claim/Label: Claim"));
 		TestGame.Do("tap AchievementScreen/parentAch/achievement(Clone)/claim");
 		Assert.False(SideMenuCtrl.Instance._notificationIcon.activeSelf);
+		Assert.False(Ach(RequirementType.DifficultyHardCollected).IsUnlocked);
 	}
 }

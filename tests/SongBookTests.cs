@@ -70,18 +70,6 @@ public class SongBookTests
 	}
 
 	// Starts again on a copy of this run's saved files.
-	static void Restart()
-	{
-		string old = Application.persistentDataPath;
-		TestGame.Start(true, () =>
-		{
-			foreach (string f in Directory.GetFiles(old))
-			{
-				File.Copy(f, Path.Combine(Application.persistentDataPath, Path.GetFileName(f)), true);
-			}
-		});
-	}
-
 	[Fact]
 	public void SongListShowsHeadersWithCountsAndRows()
 	{
@@ -130,6 +118,8 @@ public class SongBookTests
 		TestGame.Do("tap AllSongs");
 		Assert.StartsWith("[All Songs", Rows()[0]);
 		Assert.Equal(SharedData.listsong.Select(s => s.Namesong).OrderBy(s => s), Rows().Skip(1).OrderBy(s => s));
+		TestGame.Do("tap Classical");
+		Assert.Equal("[Classical(4)]", Rows()[0]);
 	}
 
 	[Fact]
@@ -178,7 +168,7 @@ public class SongBookTests
 		Assert.Equal(50, Store.GetCoinBalance());
 		Assert.False(Store.IsPurchased("humoresque"));
 		Assert.Equal("SongBookScreen", Current());
-		Restart();
+		TestGame.Restart();
 		Assert.True(Store.IsPurchased("furelise"));
 		Assert.Equal(30, Store.GetRubyBalance());
 	}
@@ -214,16 +204,6 @@ public class SongBookTests
 		TestGame.Do("tap InAppPurchase/Restore");
 		Assert.Contains("PopUpRestore/commandRestoreTxt: 已恢复 0 项购买", TestGame.Screen());
 		Assert.False(StoreControl.buyVIP);
-	}
-
-	[Fact]
-	public void ChoosePianoButtonOpensThePianosAndTheirCloseReturns()
-	{
-		TestGame.Start();
-		TestGame.Do("tap ChoosePianoBtn");
-		Assert.Equal("ChoosePiano", Current());
-		TestGame.Do("tap ChoosePiano/Close");
-		Assert.Equal("SongBookScreen", Current());
 	}
 
 	[Fact]

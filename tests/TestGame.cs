@@ -44,6 +44,20 @@ public static class TestGame
 		Game.Do("wait 9");
 	}
 
+	// The app quits, as the example does at the end of its input, and starts again on its saves.
+	public static void Restart()
+	{
+		Application.Quit();
+		string old = Application.persistentDataPath;
+		Start(true, () =>
+		{
+			foreach (string f in Directory.GetFiles(old))
+			{
+				File.Copy(f, Path.Combine(Application.persistentDataPath, Path.GetFileName(f)), true);
+			}
+		});
+	}
+
 	public static string Do(string line)
 	{
 		return Game.Do(line);

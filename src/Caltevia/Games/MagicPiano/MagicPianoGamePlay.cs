@@ -68,8 +68,7 @@ namespace Caltevia.Games.MagicPiano
 				maxNote = Mathf.Max (maxNote, noteData.nodeID);
 			}
 			float width = (ScreenBoundingBox.Instance.Right.position.x - ScreenBoundingBox.Instance.Left.position.x) * screenArea;
-			GameObject[] notePrefabs = { notePrefab1, notePrefab2, notePrefab3, notePrefab4 };
-			noteCombos = new List<NoteCombo> (NoteComboBuilder.Build (data.notesData, noteComboPrefab, noteContainer, notePrefabs, false, minNote, (maxNote - minNote) * 0.5f, width / Mathf.Max (1, maxNote - minNote)).Values);
+			noteCombos = new List<NoteCombo> (NoteComboBuilder.Build (data.notesData, noteComboPrefab, noteContainer, notePrefab1, notePrefab2, notePrefab3, notePrefab4, 0, minNote, (maxNote - minNote) * 0.5f, width / Mathf.Max (1, maxNote - minNote)).Values);
 			foreach (NoteCombo combo in noteCombos) {
 				combo.OnComboCompleted += OnComboCompleted;
 				combo.gameObject.SetActive (false);

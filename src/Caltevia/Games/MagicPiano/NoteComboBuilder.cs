@@ -6,13 +6,15 @@ namespace Caltevia.Games.MagicPiano
 	// Turns notes into combos (one per start time), shared by Toturial and MagicPianoGamePlay
 	public static class NoteComboBuilder
 	{
-		public static SortedDictionary<float, NoteCombo> Build (List<NoteData> notesDatas, GameObject noteComboPrefab, Transform noteContainer, GameObject[] notePrefabs, bool centred, int minNote, float halfNumNote, float distancePerNoteUnit)
+		public static SortedDictionary<float, NoteCombo> Build (List<NoteData> notesDatas, GameObject noteComboPrefab, Transform noteContainer, GameObject notePrefab1, GameObject notePrefab2, GameObject notePrefab3, GameObject notePrefab4, int indexNote, int minNote, float halfNumNote, float distancePerNoteUnit)
 		{
 			/*Order by comboNoteID from index smaller to greater*/
 			notesDatas.Sort (new SortNote ());
 
 			int size = notesDatas.Count;
 			int num = 1;
+
+			GameObject iPrefab;
 
 			/*Create hashtimenote */
 			SortedDictionary<float, int> hashTimeNote = new SortedDictionary<float, int> ();
@@ -51,11 +53,29 @@ namespace Caltevia.Games.MagicPiano
 						num = (int)SharedData.rank;
 					}
 
-					Note iNote = notePrefabs [Mathf.Min (num, 4) - 1].Spawn (combo.transform).GetComponent<Note> ();
+					switch (num) {
+					case 1:
+						iPrefab = notePrefab1;
+						break;
+					case 2:
+						iPrefab = notePrefab2;
+						break;
+					case 3:
+						iPrefab = notePrefab3;
+						break;
+					case 4:
+						iPrefab = notePrefab4;
+						break;
+					default:
+						iPrefab = notePrefab4;
+						break;
+					}
+
+					Note iNote = iPrefab.Spawn (combo.transform).GetComponent<Note> ();
 
 					Vector3 pos = Vector3.zero;
 
-					if (centred) {
+					if (indexNote == 1) {
 						pos.x = 0f;
 					} else {
 						pos.x = (((float)notesDatas [i].nodeID) - (float)minNote - halfNumNote) * distancePerNoteUnit * 0.6f;
