@@ -22,7 +22,6 @@ namespace FullSerializer
 		public static readonly fsResult Success = new fsResult();
 		public string FormattedMessages { get; private set; }
 		public bool Failed { get { return FormattedMessages != null; } }
-		public bool Succeeded { get { return !Failed; } }
 		public static fsResult Fail(string message) { return new fsResult { FormattedMessages = message }; }
 	}
 

@@ -12,29 +12,20 @@ namespace GoogleMobileAds.Api
 		}
 	}
 
-	public class AdFailedToLoadEventArgs : EventArgs
-	{
-		public string Message { get; set; }
-	}
+	public class AdFailedToLoadEventArgs : EventArgs { }
 
 	public class CustomNativeEventArgs : EventArgs { }
 
 	public class InterstitialAd
 	{
-		readonly string adUnitId;
 		bool loaded;
-		public event EventHandler<EventArgs> OnAdLoaded, OnAdClosed;
-		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+		public event EventHandler<EventArgs> OnAdClosed;
 
-		public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
+		public InterstitialAd(string adUnitId) { }
 
 		public void LoadAd(AdRequest request)
 		{
 			loaded = Application.internetReachability != NetworkReachability.NotReachable;
-			if (loaded) {
-				if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
-			} else if (OnAdFailedToLoad != null)
-				OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "Network Error" });
 		}
 
 		public bool IsLoaded() { return loaded; }
@@ -46,7 +37,5 @@ namespace GoogleMobileAds.Api
 			loaded = false;
 			if (OnAdClosed != null) OnAdClosed(this, EventArgs.Empty);
 		}
-
-		public void Destroy() { loaded = false; }
 	}
 }

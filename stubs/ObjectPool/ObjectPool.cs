@@ -28,11 +28,6 @@ public static class ObjectPool
 		return obj;
 	}
 
-	public static T Spawn<T>(this T prefab, Transform parent = null) where T : Component
-	{
-		return prefab.gameObject.Spawn(parent).GetComponent<T>();
-	}
-
 	// Objects the pool did not make are only deactivated.
 	public static void Recycle(this GameObject obj)
 	{

@@ -25,8 +25,6 @@ namespace Parse
 			set { lock (ParseServer.gate) data[key] = value; }
 		}
 
-		public bool ContainsKey(string key) { lock (ParseServer.gate) return data.ContainsKey(key); }
-
 		public T Get<T>(string key)
 		{
 			object v = this[key];

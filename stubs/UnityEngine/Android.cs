@@ -27,7 +27,6 @@ namespace UnityEngine
 		}
 
 		public void Call(string methodName, params object[] args) { Record("Call", methodName, args); }
-		public void CallStatic(string methodName, params object[] args) { Record("CallStatic", methodName, args); }
 		public void Dispose() { }
 	}
 

@@ -10,10 +10,6 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static bool quitRequested;
-
-		static Application() { EngineHost.Resetting += () => quitRequested = false; }
-
 		public static string persistentDataPath {
 			get {
 				var p = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
@@ -31,7 +27,6 @@ namespace UnityEngine
 		public static void Quit()
 		{
 			EngineHost.SendToAll("OnApplicationQuit");
-			quitRequested = true;
 		}
 	}
 
@@ -57,27 +52,12 @@ namespace UnityEngine
 
 		static void Set(string key, object value) { Prefs[key] = value; Save(); }
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
-		public static void SetString(string key, string value) { Set(key, value); }
 
 		public static int GetInt(string key, int defaultValue = 0)
 		{
 			return Prefs.TryGetValue(key, out var v) && (v is long || v is int) ? Convert.ToInt32(v) : defaultValue;
 		}
 
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			return Prefs.TryGetValue(key, out var v) && (v is double || v is float) ? Convert.ToSingle(v) : defaultValue;
-		}
-
-		public static string GetString(string key, string defaultValue = "")
-		{
-			return Prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-		}
-
-		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { Prefs.Remove(key); Save(); }
-		public static void DeleteAll() { Prefs.Clear(); Save(); }
 		public static void Save() { File.WriteAllText(Path.Combine(Application.persistentDataPath, "playerprefs.json"), JsonConvert.SerializeObject(Prefs)); }
 	}
 }

@@ -27,8 +27,6 @@ namespace UnityEngine
 		}
 
 		public Object LoadAsset(string name) { return assets.FirstOrDefault(a => string.Equals(a.name, name, StringComparison.OrdinalIgnoreCase)); }
-		public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name) as T; }
-		public Object[] LoadAllAssets() { return assets.ToArray(); }
 		public T[] LoadAllAssets<T>() where T : Object { return assets.OfType<T>().ToArray(); }
 		public void Unload(bool unloadAllLoadedObjects) { assets.Clear(); }
 	}

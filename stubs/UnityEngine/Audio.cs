@@ -11,7 +11,6 @@ namespace UnityEngine
 		internal static readonly List<AudioSource> playing = new List<AudioSource>();
 		public AudioClip clip;
 		public float volume = 1f;
-		public bool loop;
 
 		static AudioSource() { EngineHost.Resetting += () => { playing.Clear(); lastPlayed = null; }; }
 

@@ -1,5 +1,4 @@
-// Stands in for the Unity engine's Component, Behaviour and MonoBehaviour (coroutines, Invoke, messages).
-using System;
+// Stands in for the Unity engine's Component, Behaviour and MonoBehaviour (coroutines, Invoke).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -12,10 +11,7 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName, object value = null) { go.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -53,20 +49,6 @@ namespace UnityEngine
 		}
 
 		public void Invoke(string methodName, float time) { EngineHost.invokes.Add(new EngineHost.Invocation { target = this, method = methodName, due = Time.now + time }); }
-
-		public void CancelInvoke() { CancelInvoke(null); }
-
-		public void CancelInvoke(string methodName)
-		{
-			foreach (var v in EngineHost.invokes) if ((object)v.target == this && (methodName == null || v.method == methodName)) v.target = null;
-		}
-
-		public bool IsInvoking() { return IsInvoking(null); }
-
-		public bool IsInvoking(string methodName)
-		{
-			return EngineHost.invokes.Exists(v => (object)v.target == this && (methodName == null || v.method == methodName));
-		}
 
 		public static void print(object message) { Debug.Log(message); }
 	}

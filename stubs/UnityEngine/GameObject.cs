@@ -11,8 +11,6 @@ namespace UnityEngine
 		internal bool active = true, asset;
 		internal SceneData sceneData;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -56,19 +54,6 @@ namespace UnityEngine
 		{
 			foreach (var c in components) if (c is T t) return t;
 			return default(T);
-		}
-
-		public Component GetComponent(Type type)
-		{
-			foreach (var c in components) if (type.IsInstanceOfType(c)) return c;
-			return null;
-		}
-
-		public T[] GetComponents<T>()
-		{
-			var r = new List<T>();
-			foreach (var c in components) if (c is T t) r.Add(t);
-			return r.ToArray();
 		}
 
 		public T GetComponentInChildren<T>(bool includeInactive = false)

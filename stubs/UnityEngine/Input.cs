@@ -7,7 +7,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
@@ -23,29 +22,22 @@ namespace UnityEngine
 	{
 		static readonly List<Touch> touchList = new List<Touch>();
 		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
-		static bool mouseDown;
 
 		public static Vector3 mousePosition { get; private set; }
 		public static int touchCount { get { return touchList.Count; } }
-		public static Touch[] touches { get { return touchList.ToArray(); } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-		public static bool GetMouseButton(int button) { return button == 0 && mouseDown; }
 
 		// Host entries: what they add is reported during the next frame only.
 		public static void AddTouch(Vector2 screenPos)
 		{
-			touchList.Add(new Touch { fingerId = touchList.Count, position = screenPos, phase = TouchPhase.Began });
+			touchList.Add(new Touch { position = screenPos, phase = TouchPhase.Began });
 			mousePosition = screenPos;
-			mouseDown = true;
 		}
 
 		public static void PressKey(KeyCode key) { keys.Add(key); }
-		public static void SetMousePosition(Vector3 p) { mousePosition = p; }
 
-		internal static void EndFrame() { touchList.Clear(); keys.Clear(); mouseDown = false; }
+		internal static void EndFrame() { touchList.Clear(); keys.Clear(); }
 		internal static void ResetState() { EndFrame(); mousePosition = Vector3.zero; }
 	}
 }

@@ -24,7 +24,6 @@ namespace UnityEngine
 			return xn || yn ? xn && yn : (object)x == (object)y;
 		}
 		public static bool operator !=(Object x, Object y) { return !(x == y); }
-		public static implicit operator bool(Object o) { return o != null; }
 		public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
 		public override int GetHashCode() { return RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
@@ -41,9 +40,7 @@ namespace UnityEngine
 		public static T[] FindObjectsOfType<T>() where T : Object { return EngineHost.Live(typeof(T)).Cast<T>().ToArray(); }
 
 		public static Object Instantiate(Object original) { return Clone(original, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent); }
 
 		// New components get the original's serialized fields; references into the tree point into the copy.
 		static Object Clone(Object original, Transform parent)

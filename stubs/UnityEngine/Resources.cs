@@ -11,15 +11,12 @@ namespace UnityEngine
 	{
 		public byte[] bytes { get; }
 		public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { bytes = Encoding.UTF8.GetBytes(text); }
 		internal TextAsset(string name, byte[] bytes) { this.name = name; this.bytes = bytes; }
 	}
 
 	public class AudioClip : Object
 	{
 		public float length = 1f;
-		public int samples = 44100;
 		public AudioClip() { }
 		internal AudioClip(string name) { this.name = name; }
 	}
@@ -29,9 +26,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>();
 		static readonly string[] audio = { ".wav", ".ogg", ".mp3" };
 		static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
-
-		// Host entry: an asset (such as a prefab GameObject) answered for that path.
-		public static void Register(string path, Object asset) { registered[path] = asset; }
 
 		static Object FromFile(string file)
 		{
@@ -44,7 +38,6 @@ namespace UnityEngine
 			return Directory.Exists(dir) ? Directory.GetFiles(dir, pattern, option).Where(f => !f.EndsWith(".meta")).OrderBy(f => f, StringComparer.Ordinal) : Enumerable.Empty<string>();
 		}
 
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
 		public static Object Load(string path, Type type)

@@ -4,10 +4,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-	}
+	public class AsyncOperation : YieldInstruction { }
 }
 
 namespace UnityEngine.SceneManagement

@@ -8,8 +8,6 @@ namespace UnityEngine
 
 		public static float timeScale { get; set; } = 1f;
 		public static float deltaTime { get { return Frame * timeScale; } }
-		public static float unscaledDeltaTime { get { return Frame; } }
-		public static float time { get { return (float)now; } }
 		public static int frameCount { get; private set; }
 
 		internal static void Advance() { frameCount++; now += deltaTime; }

@@ -59,10 +59,7 @@ namespace UnityEngine
 			return t;
 		}
 
-		public int GetSiblingIndex() { return (object)m_Parent == null ? 0 : m_Parent.children.IndexOf(this); }
-
 		public void SetAsFirstSibling() { if ((object)m_Parent != null) { m_Parent.children.Remove(this); m_Parent.children.Insert(0, this); } }
-		public void SetAsLastSibling() { if ((object)m_Parent != null) { m_Parent.children.Remove(this); m_Parent.children.Add(this); } }
 
 		static Vector3 Div(Vector3 a, Vector3 b)
 		{
@@ -70,16 +67,11 @@ namespace UnityEngine
 		}
 	}
 
-	// No layout: anchoredPosition is the local position; rect is sizeDelta around the pivot.
+	// No layout: rect is sizeDelta around the pivot.
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
 		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-
-		public Vector2 anchoredPosition {
-			get { return localPosition; }
-			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-		}
 
 		public Rect rect {
 			get { var s = sizeDelta; return new Rect(-pivot.x * s.x, -pivot.y * s.y, s.x, s.y); }

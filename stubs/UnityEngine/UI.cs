@@ -21,7 +21,6 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 	}
 
 	public class Image : Graphic
@@ -44,7 +43,6 @@ namespace UnityEngine.UI
 		[SerializeField] bool m_IsOn;
 		[SerializeField] ToggleGroup m_Group;
 		ToggleEvent m_OnValueChanged = new ToggleEvent();
-		public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
 		public ToggleGroup group {
 			get { return m_Group; }
@@ -68,7 +66,6 @@ namespace UnityEngine.UI
 
 	public class ToggleGroup : MonoBehaviour
 	{
-		public bool allowSwitchOff;
 		internal readonly List<Toggle> toggles = new List<Toggle>();
 
 		internal void NotifyToggleOn(Toggle on)
@@ -90,14 +87,12 @@ namespace UnityEngine.UI
 
 	public class ScrollRect : MonoBehaviour
 	{
-		public RectTransform content;
 		public float verticalNormalizedPosition;
 	}
 
 	public class LayoutElement : MonoBehaviour
 	{
 		public float preferredHeight = -1f;
-		public float preferredWidth = -1f;
 	}
 
 	public class GridLayoutGroup : MonoBehaviour

@@ -103,10 +103,5 @@ namespace UnityEngine
 	public static class Caching
 	{
 		public static bool ready { get { return true; } }
-		public static bool ClearCache()
-		{
-			if (Directory.Exists(WWW.CacheFolder)) Directory.Delete(WWW.CacheFolder, true);
-			return true;
-		}
 	}
 }
