@@ -18,13 +18,15 @@ namespace UnityEngine
 		AssetBundle bundle;
 
 		public readonly string url;
-		public bool isDone { get { return done; } }
+		// As in Unity, a request is not done in the frame that made it.
+		readonly int startFrame = Time.frameCount;
+		public bool isDone { get { return done && Time.frameCount > startFrame; } }
 		public float progress { get { return done ? 1f : length > 0 ? (float)received / length : 0f; } }
 		public string error { get { return done ? err : null; } }
 		public byte[] bytes { get { return data ?? new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
 		public AssetBundle assetBundle { get { return bundle ?? (bundle = done && err == null ? AssetBundle.LoadFromMemory(bytes) : null); } }
-		public override bool keepWaiting { get { return !done; } }
+		public override bool keepWaiting { get { return !isDone; } }
 
 		public WWW(string url) : this(url, null) { }
 
