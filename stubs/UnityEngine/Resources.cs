@@ -23,7 +23,6 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>();
 		static readonly string[] audio = { ".wav", ".ogg", ".mp3" };
 		static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
@@ -42,7 +41,6 @@ namespace UnityEngine
 
 		public static Object Load(string path, Type type)
 		{
-			if (registered.TryGetValue(path, out var asset)) return type.IsInstanceOfType(asset) ? asset : null;
 			var full = Path.Combine(Root, path);
 			return Files(Path.GetDirectoryName(full), "*", SearchOption.TopDirectoryOnly)
 				.Where(f => Path.GetFileNameWithoutExtension(f) == Path.GetFileName(full)).Select(FromFile).FirstOrDefault(type.IsInstanceOfType);
