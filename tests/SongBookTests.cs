@@ -69,7 +69,6 @@ public class SongBookTests
 		TestGame.Do("wait 1");
 	}
 
-	// Starts again on a copy of this run's saved files.
 	[Fact]
 	public void SongListShowsHeadersWithCountsAndRows()
 	{
