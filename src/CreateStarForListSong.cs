@@ -10,13 +10,13 @@ public class CreateStarForListSong : MonoBehaviour
 	void Awake ()
 	{
 		SongBestScore s = SharedData.GetBestScoreInCurrentMod (nameSong.text);
-		ShowNumberStarInSong (s.BestScore[3], s.BestScore[4], s.BestScore[5]);
 		for (int i = 0;  i <3; i++) {
 			starEasy[i] = transform.GetChild (4).GetChild (0).GetChild (i).gameObject;
 			starMedium[i] = transform.GetChild (4).GetChild (1).GetChild (i).gameObject;
 			starHard[i] = transform.GetChild (4).GetChild (2).GetChild (i).gameObject;
 
 		}
+		ShowNumberStarInSong (s.BestScore[3], s.BestScore[4], s.BestScore[5]);
 	}
 
 	public void ShowNumberStarInSong (int numEasy, int numMedium, int numHard)

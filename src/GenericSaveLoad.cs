@@ -72,7 +72,7 @@ public static class GenericSaveLoad {
 		// list.
 		if(FileUtilities.IsFileExist(fileName, false)) 
 		{
-			allData = LoadObjectFromFile<List<T>>(fileName);
+			allData = LoadObjectFromFile<List<T>>(fileName) ?? new List<T>();
 		}
 		allData.Add(data);
 		SaveObjectToFile<List<T>>(allData, fileName);

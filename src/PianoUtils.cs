@@ -100,7 +100,6 @@ public static class PianoUtils
         using (StreamWriter outputFile = new StreamWriter(path))
         {
             outputFile.WriteLine(s_Line);
-			outputFile.WriteLine(s_Line);
 			outputFile.Close();
         }		
     }

@@ -86,9 +86,9 @@ public class SelectMod : SSController
 	/// <param name="numHard">Number hard.</param>
 	public void ShowNumberStarInSong (int numEasy,int numMedium,int numHard)
 	{
-		AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity = ajc.GetStatic<AndroidJavaObject>("currentActivity");
-		currentActivity.Call("setUnityText4", "This is Unity info.");
+		using (AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject currentActivity = ajc.GetStatic<AndroidJavaObject>("currentActivity"))
+			currentActivity.Call("setUnityText4", "This is Unity info.");
 		ShowStarInMod (numEasy, starEasy);
 		ShowStarInMod (numMedium, starMedium);
 		ShowStarInMod (numHard, starHard);

@@ -407,7 +407,7 @@ public class SongsBook : SSController
 		ChangeBackgroundCategoryBtn("Other");
 		themeActiveSortName.SetActive(false);
 		themeActiveSortArtist.SetActive(false);
-		string text = inputField.text.ToLower();
+		string text = StringUtil.RemoveSign4VietnameseString(inputField.text.ToLower());
 		_resultSearch.Clear();
 		string empty = string.Empty;
 		for (int i = 0; i < firstListSongs.Count; i++)

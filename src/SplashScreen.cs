@@ -22,9 +22,9 @@ public class SplashScreen : SSController
 		DOTween.Init();
 		ShowSplashScreen(2f, 2f);
 		SSSceneManager.Instance.LoadMenu("MainMenu");
-		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject androidJavaObject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
-		androidJavaObject.Call("setUnityText", "This is Unity info.");
+		using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject androidJavaObject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
+			androidJavaObject.Call("setUnityText", "This is Unity info.");
 	}
 
 	public void ShowSplashScreen(float fadeInDuration, float showDuration)

@@ -75,8 +75,8 @@ public class Toturial : MonoBehaviour
 	public float distanceToBottom = 0f;
 	public float distanceToSlow = 0f;
 
-	float minX = Screen.width * 0.8f;
-	float minY = Screen.height * 0.8f;
+	float minX;
+	float minY;
 
 	public UnityEngine.UI.Text message;
 
@@ -91,6 +91,8 @@ public class Toturial : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		minX = Screen.width * 0.8f;
+		minY = Screen.height * 0.8f;
 		data = new LevelData ();
 		byte[] bytes = Resources.Load<TextAsset> ("1").bytes;
 		LevelParser.ParseNotesData (bytes, ref data);
@@ -180,6 +182,7 @@ public class Toturial : MonoBehaviour
 	{
 		if (indexNote < 5) {
 			playTutorial = false;
+			tap = false;
 			var px = combo.transform.position.y;
 			if (px <= scoreDotTop.position.y) {
 				var pzz = combo.transform.position.y;

@@ -79,7 +79,7 @@ public class UserProfille
 
         set
         {
-            StoreHelper.Instance.SetRubyBalance(value);
+            StoreHelper.Instance.SetCoinBalance(value);
         }
     }
 

@@ -12,8 +12,8 @@ public class pingfenClick : MonoBehaviour
 
 	public void OnClick()
 	{
-		AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity = ajc.GetStatic<AndroidJavaObject>("currentActivity");
-		currentActivity.Call("setUnityText3", "This is Unity info.");
+		using (AndroidJavaClass ajc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject currentActivity = ajc.GetStatic<AndroidJavaObject>("currentActivity"))
+			currentActivity.Call("setUnityText3", "This is Unity info.");
 	}
 }

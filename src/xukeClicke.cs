@@ -11,8 +11,8 @@ public class xukeClicke : MonoBehaviour {
 
     public void OnClick()
     {
-        AndroidJavaClass activityclass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject activity = activityclass.GetStatic<AndroidJavaObject>("currentActivity");
-        activity.Call("setUntyyisi", new object[] { "This is Unity info." });
+        using (AndroidJavaClass activityclass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject activity = activityclass.GetStatic<AndroidJavaObject>("currentActivity"))
+            activity.Call("setUntyyisi", new object[] { "This is Unity info." });
     }
 }

@@ -183,6 +183,8 @@ public class PianoTests : IDisposable
 		Assert.False(PianoUtils.checkFileExited("cache", "song", "json"));
 		Assert.Null(PianoUtils.LoadFile("cache", "song", "json"));
 		Assert.Null(PianoUtils.GetMySongs("cache"));
+		PianoUtils.SaveStringToFile("cache", "note", "txt", "hi");
+		Assert.Equal("hi" + Environment.NewLine, File.ReadAllText(PianoUtils.getiPhoneDocumentsPath("cache", "note", "txt")));
 	}
 
 	[Fact]
@@ -265,10 +267,10 @@ public class PianoTests : IDisposable
 		GameObject row = Kit.Root("Row");
 		CreateStarForListSong stars = row.AddComponent<CreateStarForListSong>();
 		stars.nameSong = Kit.Text(row, "name", "Tune");
-		GameObject medals = new[] { "a", "b", "c", "medals" }.Select(n => Kit.Child(row, n)).Last();
+		GameObject medals = new[] { "a", "b", "c", "medals" }.Select(n => Kit.Child(row, n)).ToArray()[3];
 		GameObject[][] mods = Enumerable.Range(0, 3).Select(m => Kit.Child(medals, "mod" + m)).Select(mod => Enumerable.Range(0, 3).Select(i => Kit.Child(mod, "star" + i)).ToArray()).ToArray();
 		Array.ForEach(mods.SelectMany(m => m).ToArray(), s => s.SetActive(false));
-		(stars.starEasy, stars.starMedium, stars.starHard) = (mods[0], mods[1], mods[2]);
+		(stars.starEasy, stars.starMedium, stars.starHard) = (new GameObject[3], new GameObject[3], new GameObject[3]);
 		row.SetActive(true);
 		Assert.Equal("2 0 3", string.Join(" ", mods.Select(m => m.Count(s => s.activeSelf))));
 		SceneController.Instance.ChangeScene("Setting");

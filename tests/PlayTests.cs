@@ -74,6 +74,11 @@ public class PlayTests
 		Assert.Equal(1, Front().NumNoteExisted);
 		TestGame.Do("touch 360 640");
 		Assert.Contains("Good job!", TestGame.Screen());
+		// a passed level counts for nothing in the next: a chord tapped above the zone is a miss
+		RunUntil(() => Front() != null && Front().transform.position.y < 4f);
+		TestGame.Do("touch 360 640");
+		TestGame.Do("touch 360 640");
+		Assert.Contains("Try again", TestGame.Screen());
 		foreach (int chord in new[] { 2, 3, 4 })
 		{
 			RunUntil(() => Front() != null && Front().transform.position.y < 1f);

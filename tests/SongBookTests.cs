@@ -103,6 +103,9 @@ public class SongBookTests
 		TestGame.Do("type SongBookScreen/inputField DVORAK");
 		TestGame.Do("call SongsBook.ActionInputFieldSearchSong");
 		Assert.Equal(new[] { "Humoresque" }, Rows());
+		TestGame.Do("type SongBookScreen/inputField Dvořák");
+		TestGame.Do("call SongsBook.ActionInputFieldSearchSong");
+		Assert.Equal(new[] { "Humoresque" }, Rows());
 		TestGame.Do("type SongBookScreen/inputField zzz");
 		TestGame.Do("call SongsBook.ActionInputFieldSearchSong");
 		Assert.Empty(Rows());
