@@ -24,6 +24,7 @@ public class Achievements : SSController
 	public GameObject processIMG;
 
 	List<GameObject> achObjs = new List<GameObject> ();
+	List<UnityEngine.Object> icons = new List<UnityEngine.Object> ();
 	int cellSize = 155;
 
 	List<Achievement> _achievements = new List<Achievement>();
@@ -74,6 +75,9 @@ public class Achievements : SSController
 			foreach (GameObject o in achObjs)
 				o.gameObject.Recycle();
 			achObjs.Clear ();
+			foreach (UnityEngine.Object icon in icons)
+				Destroy (icon);
+			icons.Clear ();
 		}
 
 		foreach (Achievement item in _achievements) {
@@ -90,8 +94,10 @@ public class Achievements : SSController
 			byte[] imgByte = AchievementsHelper.LoadIconAchievements (currentAch.Name);	
 			if (imgByte != null) {
 				var texture = new Texture2D (86, 86);
-				Sprite mySprite = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), Vector2.zero);
 				texture.LoadImage (imgByte);
+				Sprite mySprite = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), Vector2.zero);
+				icons.Add (texture);
+				icons.Add (mySprite);
 				achObjTransforn.GetChild (0).GetComponent<Image> ().sprite = mySprite;
 			}
 

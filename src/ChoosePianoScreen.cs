@@ -180,13 +180,12 @@ public class ChoosePianoScreen : SSController
 		ShowDownloadProgress (true);
 		AssetDownloader.Instance.DownloadAsset (link, (s) => {
 			Debug.Log ("Download failed with error: " + s);
-			if (dowloadsInServer)
-				Finished (false,dowloadsInServer,p,null);
+			Finished (false,dowloadsInServer,p,null);
 		},
 		(WWW www) => {
 			if (dowloadsInServer)
 				FileUtilities.SaveFile (www.bytes, intrumentName);		
-			Finished (true, dowloadsInServer, p, www.assetBundle);
+			Finished (www.assetBundle != null, dowloadsInServer, p, www.assetBundle);
 		} ,
 		(float progressDownload) => {
 			proDown.UpdateProgress (progressDownload);

@@ -3,7 +3,7 @@
  * asset-bundle cache. It reports progress, an error, or the finished request through optional
  * callbacks, any of which may be null. shared() lazily creates one persistent instance, and each
  * public method starts a coroutine on it, so callbacks run on the main thread in later frames. The
- * cache paths wait for Caching.ready before making a request.
+ * cache paths wait for Caching.ready before using the cache.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -114,20 +114,15 @@ public class LoadAsset : MonoBehaviour
 		{
 			yield return null;
 		}
-		// A crc of zero tells Unity to skip the checksum test.
-		uint crc = 0;
-		using (WWW www = WWW.LoadFromCacheOrDownload(System.Uri.EscapeUriString(url), version, crc)) 
+		// The cache keeps a bundle under its name, the last part of the escaped URL, and the version's hash.
+		string bundleName = System.IO.Path.GetFileName(System.Uri.EscapeUriString(url));
+		if (!Caching.ClearCachedVersion(bundleName, new Hash128(0, 0, 0, (uint)version))) 
 		{
-			yield return www;
-			
-			if (www.error != null) 
-			{
-				Debug.LogWarning("Error in delete file : " + url + "\t Error: " + www.error);	
-			} 
-			else
-			{		
-				Debug.Log("Deleted : " + url);				
-			}	
-		}
+			Debug.LogWarning("Error in delete file : " + url + "\t Error: no cached copy");	
+		} 
+		else
+		{		
+			Debug.Log("Deleted : " + url);				
+		}	
 	}	
 }

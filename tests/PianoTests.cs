@@ -210,6 +210,11 @@ public class PianoTests : IDisposable
 		LoadAsset.shared().deleteCachedAssetFile(url + "x", 1);
 		Until(() => log.ToString().Contains("Deleted : " + url + "\n") && log.ToString().Contains("Error in delete file : " + url + "x"));
 		Console.SetOut(stdout);
+		// the deleted version is fetched again
+		File.WriteAllText(file, "three");
+		LoadAsset.shared().loadAssetAndCache(url, 1, null, got.Add, w => got.Add(w.text));
+		Until(() => got.Count == 5);
+		Assert.Equal("three", got[4]);
 	}
 
 	[Fact]

@@ -1,8 +1,7 @@
-// Stands in for the Unity engine's WWW and Caching: a real fetch (http/https or file://) on a background task.
+// Stands in for the Unity engine's WWW, Caching and Hash128: a real fetch (http/https or file://) on a background task.
 using System;
 using System.IO;
 using System.Net.Http;
-using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
 
@@ -94,16 +93,33 @@ namespace UnityEngine
 
 		internal static string CacheFolder { get { return Path.Combine(Application.persistentDataPath, "wwwcache"); } }
 
-		// One copy per URL and version under persistentDataPath/wwwcache.
+		// One copy per bundle name (the URL's last part) and version hash under persistentDataPath/wwwcache.
+		internal static string CacheFile(string assetBundleName, Hash128 hash) { return Path.Combine(CacheFolder, assetBundleName, hash.ToString()); }
+
 		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc = 0)
 		{
-			var key = Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(url)));
-			return new WWW(url, Path.Combine(CacheFolder, key + "_" + version));
+			return new WWW(url, CacheFile(Path.GetFileName(url), new Hash128(0, 0, 0, (uint)version)));
 		}
 	}
 
 	public static class Caching
 	{
 		public static bool ready { get { return true; } }
+
+		// False when no copy of that bundle and version is cached.
+		public static bool ClearCachedVersion(string assetBundleName, Hash128 hash)
+		{
+			string file = WWW.CacheFile(assetBundleName, hash);
+			if (!File.Exists(file)) return false;
+			File.Delete(file);
+			return true;
+		}
+	}
+
+	public struct Hash128
+	{
+		readonly uint u0, u1, u2, u3;
+		public Hash128(uint u32_0, uint u32_1, uint u32_2, uint u32_3) { u0 = u32_0; u1 = u32_1; u2 = u32_2; u3 = u32_3; }
+		public override string ToString() { return u0.ToString("x8") + u1.ToString("x8") + u2.ToString("x8") + u3.ToString("x8"); }
 	}
 }
