@@ -24,7 +24,7 @@ public class DailyChallengeScreenCtrl : MonoBehaviour
 	void Start ()
 	{
 		if (instance != null && instance != this) {
-			Destroy (this);
+			Destroy (gameObject);
 			return;
 		}
 		if (instance == null) {

@@ -81,7 +81,7 @@ public class DailyChellengeScreen : SSController
 			Loom.Instance.QueueOnMainThread(() => {
 				if (t.IsCompleted) {
 					if (t.IsFaulted) {
-
+						isCompleteLoadDailychallege(false, t.Exception.InnerException.Message, null);
 					} else {
 						IDictionary<string, object> sendData = t.Result;
                         timeServer = PianoUtils.UnixTimeToDateTime((long)sendData["server_time"]);
@@ -162,6 +162,8 @@ public class DailyChellengeScreen : SSController
         else
         {
             Debug.Log(s);
+            progressLoading.SetActive(false);
+            SSSceneManager.Instance.PopUp("PopUpFailConnectFB");
         }
     }
 
@@ -205,6 +207,7 @@ public class DailyChellengeScreen : SSController
                     if (t.IsFaulted)
                     {
                         mess = "fail rank";
+                        onFinished(suseed, mess, index, listUserProfile);
                     }
 
                     else
@@ -244,12 +247,16 @@ public class DailyChellengeScreen : SSController
         {
 
             playersInSongDailly[index] = listUserProfile;
-            UpdateContent(playersInSongDailly[index]);
+            if (index == currScrollSnap)
+                UpdateContent(playersInSongDailly[index]);
         }
 
         else
         {
             Debug.Log(s);
+            playersInSongDailly[index] = null;
+            progressLoading.SetActive(false);
+            SSSceneManager.Instance.PopUp("PopUpFailConnectFB");
         }
     }
 
@@ -281,7 +288,7 @@ public class DailyChellengeScreen : SSController
         loopScrollRectLeaderBoard.totalCount = _list.Count;
         contentBackground.sizeDelta = new Vector2(contentBackground.sizeDelta.x, _list.Count * 60 + 400);
 
-        if (ShowCurrentUser(currScrollSnap))
+        if (ShowCurrentUser(currScrollSnap) && listRankCurrPlayerInDailyChallenge[currScrollSnap].score > 0)
         {
 			if (listRankCurrPlayerInDailyChallenge[currScrollSnap].score > 0)
 			{
@@ -289,6 +296,7 @@ public class DailyChellengeScreen : SSController
 				{
 					try
 					{
+						int indexSong = currScrollSnap;
 						ParseManager.Instance.GetPlayerRank(listRankCurrPlayerInDailyChallenge[currScrollSnap].score, listSongsDailychellenge[currScrollSnap].idsongname,
 						(suseed, error, _rank) =>
 						{
@@ -307,12 +315,15 @@ public class DailyChellengeScreen : SSController
 									curPiUser = SharedData.temUserplrofile;
 								}
 
-								listRankCurrPlayerInDailyChallenge[currScrollSnap].fbID = curPiUser.FbID;
-								listRankCurrPlayerInDailyChallenge[currScrollSnap].playerName = curPiUser.UserName;
-								listRankCurrPlayerInDailyChallenge[currScrollSnap].rank = _rank;
+								listRankCurrPlayerInDailyChallenge[indexSong].fbID = curPiUser.FbID;
+								listRankCurrPlayerInDailyChallenge[indexSong].playerName = curPiUser.UserName;
+								listRankCurrPlayerInDailyChallenge[indexSong].rank = _rank;
 
-								currUserCtrl.InitUI(listRankCurrPlayerInDailyChallenge[currScrollSnap]);
-								currUserCtrl.EnableCurrPlayer(true);
+								if (indexSong == currScrollSnap)
+								{
+									currUserCtrl.InitUI(listRankCurrPlayerInDailyChallenge[indexSong]);
+									currUserCtrl.EnableCurrPlayer(true);
+								}
 							}
 
 							else
@@ -410,7 +421,7 @@ public class DailyChellengeScreen : SSController
         }
 
         InitUIHorizontalScroll();
-        UpdateContent(playersInSongDailly[currScrollSnap]);
+        ShowLeaderBoard();
     }
     public void PlayBtnTap()
     {

@@ -64,7 +64,7 @@ public class PlayRankScreen : SSController
 	public void RunProgess ()
 	{
 		for (int i = 0; i < _scoreTXT.Length; i++) {
-			int r = UnityEngine.Random.Range (0, 9);
+			int r = UnityEngine.Random.Range (0, 10);
 			_scoreTXT [i].text = r.ToString ();
 		}
 	}

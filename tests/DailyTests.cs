@@ -27,6 +27,7 @@ public class DailyTests : IDisposable
 	{
 		Environment.SetEnvironmentVariable("PARSE_DATA", null);
 		Environment.SetEnvironmentVariable("PARSE_USER", null);
+		Environment.SetEnvironmentVariable("UNITY_OFFLINE", null);
 		ParseServer.Reset();
 	}
 
@@ -76,6 +77,21 @@ public class DailyTests : IDisposable
 		TestGame.Do("call HorizontalScrollSnap.GoToScreen 1");
 		Until(() => Shows(Board + "0/lblName: Binh", Board + "1/lblScore: 21"));
 		Assert.DoesNotContain(Board + "2/", TestGame.Screen());
+		// without a network a leaderboard fails with the popup and is fetched again later
+		Environment.SetEnvironmentVariable("UNITY_OFFLINE", "1");
+		TestGame.Do("call HorizontalScrollSnap.GoToScreen 2");
+		Until(() => TestGame.Screen().Contains("PopUpFailConnectFB/Message"));
+		TestGame.Do("tap PopUpFailConnectFB/OK");
+		Environment.SetEnvironmentVariable("UNITY_OFFLINE", null);
+		TestGame.Do("call HorizontalScrollSnap.GoToScreen 1");
+		TestGame.Do("call HorizontalScrollSnap.GoToScreen 2");
+		Until(() => Shows(Board + "0/lblName: Emil"));
+		// and a screen opened without a network stops loading
+		TestGame.Do("tap MainMenu/sideMenu/SongBookScreen");
+		Environment.SetEnvironmentVariable("UNITY_OFFLINE", "1");
+		TestGame.Do("tap MainMenu/sideMenu/DailyChallengeScreen");
+		Until(() => TestGame.Screen().Contains("PopUpFailConnectFB/Message"));
+		Assert.DoesNotContain("Loading...", TestGame.Screen());
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
-// Stand-in for the Parse client SDK: a plain in-memory game server, seeded from the file named by env PARSE_DATA.
+// Stand-in for the Parse client SDK: a plain in-memory game server, seeded from the file named by env PARSE_DATA;
+// as with the real client, requests fail while the network is not reachable (env UNITY_OFFLINE=1).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -31,7 +32,7 @@ namespace Parse
 			return v is T ? (T)v : (T)Convert.ChangeType(v, typeof(T), CultureInfo.InvariantCulture);
 		}
 
-		public Task SaveAsync() { return Task.Run(() => ParseServer.Save(this)); }
+		public Task SaveAsync() { return ParseServer.Request(() => { ParseServer.Save(this); return true; }); }
 
 		public static ParseQuery<ParseObject> GetQuery(string className) { return new ParseQuery<ParseObject>(className); }
 
@@ -86,9 +87,9 @@ namespace Parse
 			return rows;
 		}
 
-		public Task<IEnumerable<T>> FindAsync() { return Task.Run(() => (IEnumerable<T>)(limit < 0 ? Matches() : Matches().Take(limit).ToList())); }
-		public Task<int> CountAsync() { return Task.Run(() => Matches().Count); }
-		public Task<T> FirstOrDefaultAsync() { return Task.Run(() => Matches().FirstOrDefault()); }
+		public Task<IEnumerable<T>> FindAsync() { return ParseServer.Request(() => (IEnumerable<T>)(limit < 0 ? Matches() : Matches().Take(limit).ToList())); }
+		public Task<int> CountAsync() { return ParseServer.Request(() => Matches().Count); }
+		public Task<T> FirstOrDefaultAsync() { return ParseServer.Request(() => Matches().FirstOrDefault()); }
 	}
 
 	public static class ParseCloud
@@ -96,7 +97,7 @@ namespace Parse
 		// "GetTimeServer" answers {"server_time": ms since 1970 UTC}; other functions fail.
 		public static Task<T> CallFunctionAsync<T>(string name, IDictionary<string, object> parameters)
 		{
-			return Task.Run(() => {
+			return ParseServer.Request(() => {
 				if (name != "GetTimeServer") throw new InvalidOperationException("no cloud function " + name);
 				return (T)(object)new Dictionary<string, object> { { "server_time", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() } };
 			});
@@ -151,6 +152,14 @@ namespace Parse
 					}
 					Table(table.Name).Add(o);
 				}
+		}
+
+		internal static Task<T> Request<T>(Func<T> work)
+		{
+			return Task.Run(() => {
+				if (Application.internetReachability == NetworkReachability.NotReachable) throw new System.Net.Http.HttpRequestException("The network is not reachable");
+				return work();
+			});
 		}
 
 		static string NewId() { return Guid.NewGuid().ToString("N").Substring(0, 10); }
