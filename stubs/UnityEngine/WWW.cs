@@ -15,6 +15,7 @@ namespace UnityEngine
 		byte[] data;
 		string err;
 		AssetBundle bundle;
+		bool bundleRead;
 
 		public readonly string url;
 		// As in Unity, a request is not done in the frame that made it.
@@ -24,7 +25,8 @@ namespace UnityEngine
 		public string error { get { return done ? err : null; } }
 		public byte[] bytes { get { return data ?? new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
-		public AssetBundle assetBundle { get { return bundle ?? (bundle = done && err == null ? AssetBundle.LoadFromMemory(bytes) : null); } }
+		// Read once: a second look gives the same bundle, or null again without a second error.
+		public AssetBundle assetBundle { get { if (done && err == null && !bundleRead) { bundleRead = true; bundle = AssetBundle.LoadFromMemory(bytes); } return bundle; } }
 		public override bool keepWaiting { get { return !isDone; } }
 
 		public WWW(string url) : this(url, null) { }
