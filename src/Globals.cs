@@ -4,8 +4,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using CSSynth.Banks.Fm;
-using CSSynth;
+using CSharpSynth.Banks.Fm;
+using CSharpSynth;
 
 
 

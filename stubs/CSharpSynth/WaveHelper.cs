@@ -1,5 +1,5 @@
-// Stand-in for CSSynth's WaveHelper: the kinds of chunk in a wave file.
-namespace CSSynth.Wave
+// Stand-in for CSharpSynth's WaveHelper: the kinds of chunk in a wave file.
+namespace CSharpSynth.Wave
 {
 	public static class WaveHelper
 	{

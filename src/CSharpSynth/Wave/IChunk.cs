@@ -1,7 +1,7 @@
 /*
  * A wave chunk that reports its type, its ID string and its size.
  */
-namespace CSSynth.Wave {
+namespace CSharpSynth.Wave {
 	public interface IChunk {
 		WaveHelper.WaveChunkType GetChunkType();
 		string GetChunkId();

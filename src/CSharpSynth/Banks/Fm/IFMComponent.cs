@@ -1,7 +1,7 @@
 /*
  * A component of the FM bank that turns one double into another through doProcess.
  */
-namespace CSSynth.Banks.Fm {
+namespace CSharpSynth.Banks.Fm {
 	public interface IFMComponent {
 		double doProcess(double value);
 	}
