@@ -22,7 +22,7 @@ public static partial class Scenes
 	static void Bounds(GameObject root)
 	{
 		ScreenBoundingBox b = Kit.Add<ScreenBoundingBox>(root, "Bounds");
-		b.targetCamera = MagicPiano.Instance2.m_camera;
+		b.targetCamera = MagicPiano.Instance.m_camera;
 		Kit.Fill(b);
 		float halfWidth = b.targetCamera.orthographicSize * Screen.width / Screen.height;
 		b.Left.localPosition = new Vector3(-halfWidth, 0, 0);

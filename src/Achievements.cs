@@ -41,7 +41,7 @@ public class Achievements : SSController
 	}
 	#endregion
 	public override void OnEnableFS(){
-		m_Canvas.worldCamera = MagicPiano.Instance2.m_camera;	}
+		m_Canvas.worldCamera = MagicPiano.Instance.m_camera;	}
 	void Awake ()
 	{
 		if (instance != null && instance != this) {

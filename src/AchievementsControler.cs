@@ -151,46 +151,46 @@ public class AchievementsControler : MonoBehaviour
     {
         for (int i = 0; i < jsonArr.Length; ++i)
         {
-            Achievement newAchiemềnt = new Achievement();
+            Achievement newAchievement = new Achievement();
 
-            newAchiemềnt.ID = (int)jsonArr[i].Obj["id"].Number;
+            newAchievement.ID = (int)jsonArr[i].Obj["id"].Number;
 
-            newAchiemềnt.Name = jsonArr[i].Obj["name"].Str;
+            newAchievement.Name = jsonArr[i].Obj["name"].Str;
 
-            newAchiemềnt.Description = jsonArr[i].Obj["description"].Str;
+            newAchievement.Description = jsonArr[i].Obj["description"].Str;
             try
             {
                 // Requirement names match the enum case-insensitively. An unknown name falls back
                 // to RequirementType.Null, so one bad entry does not stop the loop.
-                newAchiemềnt.Requirement = (RequirementType)Enum.Parse(typeof(RequirementType), jsonArr[i].Obj["requirement"].Str, true);
+                newAchievement.Requirement = (RequirementType)Enum.Parse(typeof(RequirementType), jsonArr[i].Obj["requirement"].Str, true);
             }
             catch (Exception e)
             {
                 Debug.LogException(e);
-                newAchiemềnt.Requirement = RequirementType.Null;
+                newAchievement.Requirement = RequirementType.Null;
             }
 
 
 
             // Saved progress, looked up by name, overrides the JSON unlocked flag; without it,
             // progress starts at zero.
-            if (AchievementsHelper.LoadAchievementsCollection(newAchiemềnt.Name) != null)
+            if (AchievementsHelper.LoadAchievementsCollection(newAchievement.Name) != null)
             {
-                newAchiemềnt.IsUnlocked = AchievementsHelper.LoadAchievementsCollection(newAchiemềnt.Name).IsUnlocked;
-                newAchiemềnt.CollectedRequirementsCount = AchievementsHelper.LoadAchievementsCollection(newAchiemềnt.Name).CollectedRequirementsCount;
+                newAchievement.IsUnlocked = AchievementsHelper.LoadAchievementsCollection(newAchievement.Name).IsUnlocked;
+                newAchievement.CollectedRequirementsCount = AchievementsHelper.LoadAchievementsCollection(newAchievement.Name).CollectedRequirementsCount;
             }
             else
             {
-                newAchiemềnt.CollectedRequirementsCount = 0;
-                newAchiemềnt.IsUnlocked = jsonArr[i].Obj["isunlocked"].Boolean;
+                newAchievement.CollectedRequirementsCount = 0;
+                newAchievement.IsUnlocked = jsonArr[i].Obj["isunlocked"].Boolean;
             }
 
 
-            newAchiemềnt.NumberOfRequirements = (int)jsonArr[i].Obj["numberofrequirements"].Number;
+            newAchievement.NumberOfRequirements = (int)jsonArr[i].Obj["numberofrequirements"].Number;
 
 
-            newAchiemềnt.RubyReward = (int)jsonArr[i].Obj["rubyreward"].Number;
-            achManager.AddAchievement(newAchiemềnt);
+            newAchievement.RubyReward = (int)jsonArr[i].Obj["rubyreward"].Number;
+            achManager.AddAchievement(newAchievement);
 
 
 

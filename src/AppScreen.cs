@@ -11,7 +11,7 @@ public class AppScreen : SSController
 
 	public override void OnEnableFS ()
 	{
-		m_Canvas.worldCamera = MagicPiano.Instance2.m_camera;
+		m_Canvas.worldCamera = MagicPiano.Instance.m_camera;
 	}
      public void ShowMenu()
     {

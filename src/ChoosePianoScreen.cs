@@ -36,7 +36,7 @@ public class ChoosePianoScreen : SSController
 
 	public override void  OnEnableFS()
 	{
-		m_Canvas.worldCamera = MagicPiano.Instance2.m_camera;
+		m_Canvas.worldCamera = MagicPiano.Instance.m_camera;
 		if (instance != null && instance != this)
 		{
 			Destroy (this);

@@ -57,7 +57,7 @@ public class DailyChellengeScreen : SSController
 			DontDestroyOnLoad (this);
 		}
 
-        m_Canvas.worldCamera = MagicPiano.Instance2.m_camera;
+        m_Canvas.worldCamera = MagicPiano.Instance.m_camera;
 
         horizontalScrollSnap.endDragEvent -= HandleendDragEvent;
         horizontalScrollSnap.endDragEvent += HandleendDragEvent;
@@ -75,16 +75,16 @@ public class DailyChellengeScreen : SSController
 
     public void GetTimeServer()
     {
-		Dictionary<string, object> saveData = new Dictionary<string, object>();
+		Dictionary<string, object> parameters = new Dictionary<string, object>();
 
-		ParseCloud.CallFunctionAsync<IDictionary<string, object>>("GetTimeServer", saveData).ContinueWith(t => {
+		ParseCloud.CallFunctionAsync<IDictionary<string, object>>("GetTimeServer", parameters).ContinueWith(t => {
 			Loom.Instance.QueueOnMainThread(() => {
 				if (t.IsCompleted) {
 					if (t.IsFaulted) {
 						isCompleteLoadDailychallege(false, t.Exception.InnerException.Message, null);
 					} else {
-						IDictionary<string, object> sendData = t.Result;
-                        timeServer = PianoUtils.UnixTimeToDateTime((long)sendData["server_time"]);
+						IDictionary<string, object> response = t.Result;
+                        timeServer = PianoUtils.UnixTimeToDateTime((long)response["server_time"]);
                         GetDailyChallengeSong(isCompleteLoadDailychallege);
 					}
 				}
@@ -305,14 +305,14 @@ public class DailyChellengeScreen : SSController
 
                                 Debug.Log("updateprofile leaderboad");
 								UserProfille curPiUser;
-								if (SharedData.temUserplrofile == null)
+								if (SharedData.tempUserProfile == null)
 								{
 									curPiUser = SharedData.GetUserProfile();
 								}
 
 								else
 								{
-									curPiUser = SharedData.temUserplrofile;
+									curPiUser = SharedData.tempUserProfile;
 								}
 
 								listRankCurrPlayerInDailyChallenge[indexSong].fbID = curPiUser.FbID;

@@ -8,7 +8,7 @@ public class InAppPurchase : SSController
     public Canvas m_Canvas;
     public override void OnEnableFS()
     {
-        m_Canvas.worldCamera = MagicPiano.Instance2.m_camera;
+        m_Canvas.worldCamera = MagicPiano.Instance.m_camera;
     }
 
     public void BuyRubySmallPack()

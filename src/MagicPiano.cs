@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class MagicPiano : MonoBehaviour
 {
-	public static MagicPiano Instance2;
+	public static MagicPiano Instance;
 
 	public Camera m_camera;
 
 	void Awake()
 	{
-		Instance2 = this;
+		Instance = this;
 	}
 }

@@ -71,7 +71,7 @@ public class Result : SSController
 
 	public override void OnEnableFS ()
 	{
-		m_Canvas.worldCamera = MagicPiano.Instance2.m_camera;
+		m_Canvas.worldCamera = MagicPiano.Instance.m_camera;
 	}
 
 	void Awake ()

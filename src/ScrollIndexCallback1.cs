@@ -130,10 +130,10 @@ public class ScrollIndexCallback1 : MonoBehaviour {
 				_songData.SetActive(false);
 				_lineSong.SetActive(true);
 				element.preferredHeight = 30;
-                int número = 0;
+                int categoryCount = 0;
                 // A missing category leaves the count at 0, giving text such as "Pop(0)".
-                SongsBook.Instance.dic_categoryNumberContent.TryGetValue(songModel.Category, out número);
-                lblnameCategory.text = songModel.Category + "(" + número + ")";
+                SongsBook.Instance.dic_categoryNumberContent.TryGetValue(songModel.Category, out categoryCount);
+                lblnameCategory.text = songModel.Category + "(" + categoryCount + ")";
             }
 
 		}

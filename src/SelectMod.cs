@@ -48,7 +48,7 @@ public class SelectMod : SSController
 
 	public override void OnEnableFS ()
 	{
-		m_Canvas.worldCamera = MagicPiano.Instance2.m_camera;
+		m_Canvas.worldCamera = MagicPiano.Instance.m_camera;
 	}
 
 	public void SelectModBtnTap (string mod)

@@ -16,7 +16,7 @@ public class SettingScreenCtrl : SSController
 
 	public override void OnEnableFS ()
 	{
-		m_Canvas.worldCamera = MagicPiano.Instance2.m_camera;
+		m_Canvas.worldCamera = MagicPiano.Instance.m_camera;
 	}
 
 	public void RestoreBtnTap ()

@@ -23,7 +23,7 @@ public static class SharedData
 	public static bool updateContent;
 	public static bool onXpChange;
 	public static string currentPianoName = "Grand Piano";
-	public static UserProfille temUserplrofile;
+	public static UserProfille tempUserProfile;
 	public static string filePlayerRank = "playerrank";
 	public static string userInLocal = "userprofile";
 	const string fileBestScore = "bestscore";

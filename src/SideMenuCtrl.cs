@@ -44,7 +44,7 @@ public class SideMenuCtrl : MonoBehaviour
     public Canvas m_Canvas;
     void Start()
     {
-        m_Canvas.worldCamera = MagicPiano.Instance2.m_camera;
+        m_Canvas.worldCamera = MagicPiano.Instance.m_camera;
         SideMenuCtrl.Instance = this;
         // CheckNotification reads this cached profile, so calling it before Start throws.
         userProfile = SharedData.GetUserProfile();

@@ -108,7 +108,7 @@ public class SongsBook : SSController
 		ClassifySongs(true);
 		UpdateContent(DynamicListAllSongsData);
 		SpawnCategoryBtn();
-		m_Canvas.worldCamera = MagicPiano.Instance2.m_camera;
+		m_Canvas.worldCamera = MagicPiano.Instance.m_camera;
 		sizeScreen = m_Canvas.GetComponent<RectTransform>().sizeDelta.y;
 		if (!SharedData.IsPurchasedVIP)
 		{
@@ -409,11 +409,11 @@ public class SongsBook : SSController
 		themeActiveSortArtist.SetActive(false);
 		string text = StringUtil.RemoveSign4VietnameseString(inputField.text.ToLower());
 		_resultSearch.Clear();
-		string empty = string.Empty;
+		string songText = string.Empty;
 		for (int i = 0; i < firstListSongs.Count; i++)
 		{
-			empty = StringUtil.RemoveSign4VietnameseString(firstListSongs[i].Namesong.ToLower() + firstListSongs[i].Singer.ToLower()).ToLower();
-			if (empty.Contains(text))
+			songText = StringUtil.RemoveSign4VietnameseString(firstListSongs[i].Namesong.ToLower() + firstListSongs[i].Singer.ToLower()).ToLower();
+			if (songText.Contains(text))
 			{
 				_resultSearch.Add(firstListSongs[i]);
 			}

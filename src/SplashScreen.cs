@@ -13,7 +13,7 @@ public class SplashScreen : SSController
 
 	public override void OnEnableFS()
 	{
-		m_Canvas.worldCamera = MagicPiano.Instance2.m_camera;
+		m_Canvas.worldCamera = MagicPiano.Instance.m_camera;
 	}
 
 	private void Awake()

@@ -401,7 +401,7 @@ public class Toturial : MonoBehaviour
 					//Convert Touch Position to be input position
 					Vector3 clickedPosition = touch.position;
 
-					var host = ScreenBoundingBox.Instance.targetCamera.ScreenToWorldPoint (touch.position);
+					var touchPoint = ScreenBoundingBox.Instance.targetCamera.ScreenToWorldPoint (touch.position);
 
 					if (clickedPosition.x > minX && clickedPosition.y > minY) {
 						ChangeScene ();
@@ -411,10 +411,10 @@ public class Toturial : MonoBehaviour
 					//And process input
 					if (noteCombos.Count > 0 && noteCombos [0].transform.position.y < maximumLocationPlayNotes.position.y && noteCombos [0].gameObject.activeSelf) {
 						if (noteCombos [0].NumNoteExisted == 1) {
-							noteCombos [0].ProcessNoteClick (host);
+							noteCombos [0].ProcessNoteClick (touchPoint);
 						} else if (noteCombos [0].NumNoteExisted > 1) {
 							if (CheckSizeNoteComboActive (noteCombos [0]) >= (touchCount - i)) {
-								noteCombos [0].ProcessNoteClick (host);
+								noteCombos [0].ProcessNoteClick (touchPoint);
 							} else if (CheckSizeNoteComboActive (noteCombos [0]) < (touchCount - i)) {
 								manyFiger = true;
 								NoteCombo testCombo = noteCombos [0];
@@ -423,7 +423,7 @@ public class Toturial : MonoBehaviour
 										break;
 									}
 									if (testCombo.NumNoteExisted != 0 && CheckSizeNoteComboActive (testCombo) > 0 && !testCombo.NotesList [j].isClicked) {
-										noteCombos [0].ProcessNoteClick (host);
+										noteCombos [0].ProcessNoteClick (touchPoint);
 										if (CheckSizeNoteComboActive (testCombo) > 0) {
 											j = -1;
 										} else {
@@ -443,8 +443,8 @@ public class Toturial : MonoBehaviour
 	private int CheckSizeNoteComboActive (NoteCombo notes)
 	{
 		int sizeActive = 0;
-		foreach (Note isActive in notes.NotesList) {
-			if (!isActive.isClicked) {
+		foreach (Note note in notes.NotesList) {
+			if (!note.isClicked) {
 				sizeActive++;
 			}
 		}

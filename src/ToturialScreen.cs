@@ -43,8 +43,8 @@ public class ToturialScreen : SSController
 			DontDestroyOnLoad (this);
 		}
 
-		tapCanvas.worldCamera = MagicPiano.Instance2.m_camera;
-		mCanvas.worldCamera = MagicPiano.Instance2.m_camera;
+		tapCanvas.worldCamera = MagicPiano.Instance.m_camera;
+		mCanvas.worldCamera = MagicPiano.Instance.m_camera;
 
 	}
 

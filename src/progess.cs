@@ -15,7 +15,7 @@ public class Progess : SSController
 	public Canvas m_Canvas;
 	public override void OnEnableFS ()
 	{
-		m_Canvas.worldCamera = MagicPiano.Instance2.m_camera;
+		m_Canvas.worldCamera = MagicPiano.Instance.m_camera;
 	}
 	/// <summary>
 	/// Press close button event

@@ -12,7 +12,7 @@ namespace Caltevia.Games.MagicPiano
 			notesDatas.Sort (new SortNote ());
 
 			int size = notesDatas.Count;
-			int num = 1;
+			int noteCount = 1;
 
 			GameObject iPrefab;
 
@@ -48,12 +48,12 @@ namespace Caltevia.Games.MagicPiano
 					combo.GetLastNote ().noteID.Add (notesDatas [i].nodeID);
 				} else {
 					if (hashTimeNote [timeKey] <= (int)SharedData.rank) {
-						num = hashTimeNote [timeKey];
+						noteCount = hashTimeNote [timeKey];
 					} else {
-						num = (int)SharedData.rank;
+						noteCount = (int)SharedData.rank;
 					}
 
-					switch (num) {
+					switch (noteCount) {
 					case 1:
 						iPrefab = notePrefab1;
 						break;
