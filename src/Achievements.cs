@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Parse;
-using System.Collections.Generic;
 using UnityEngine.Events;
-using UnityEngine.UI;
 using System;
 
 public class Achievements : SSController
@@ -80,11 +78,10 @@ public class Achievements : SSController
 			icons.Clear ();
 		}
 
-		foreach (Achievement item in _achievements) {
+		foreach (Achievement currentAch in _achievements) {
 
-			Achievement currentAch = item;
 			GameObject achObj =achievementPrefab.Spawn();
-			DicAchievementObj [item] = achObj;
+			DicAchievementObj [currentAch] = achObj;
 			Transform achObjTransforn = achObj.transform;
 			achObjs.Add (achObj);
 			achObjTransforn.GetComponent<Button>().onClick.RemoveAllListeners ();
@@ -102,13 +99,13 @@ public class Achievements : SSController
 			}
 
 			Image imgLoadingAchievements =  achObjTransforn.GetChild (0).GetChild(0).GetComponent<Image>();
-			imgLoadingAchievements.fillAmount = ((float)currentAch.NumberOfRequirements-(float)currentAch.CollectedRequirementsCount)/(float)currentAch.NumberOfRequirements;
+			imgLoadingAchievements.fillAmount = ((float)currentAch.NumberOfRequirements-currentAch.CollectedRequirementsCount)/currentAch.NumberOfRequirements;
 			achObjTransforn.GetChild (2).gameObject.SetActive (false);
 			Button claimBtn = achObjTransforn.GetChild (2).GetComponent<Button> ();
 			if (claimBtn == null)
 				claimBtn = achObjTransforn.GetChild (2).gameObject.AddComponent<Button> ();
 			claimBtn.onClick.RemoveAllListeners ();
-			if (currentAch.CollectedRequirementsCount >= currentAch.NumberOfRequirements && !item.IsUnlocked) {
+			if (currentAch.CollectedRequirementsCount >= currentAch.NumberOfRequirements && !currentAch.IsUnlocked) {
 				achObjTransforn.GetChild (2).gameObject.SetActive (true);
 				claimBtn.onClick.AddListener (
 					delegate {

@@ -13,11 +13,10 @@ public class AudioVizualization : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // The literal 50 must stay at least numberObj, or the loop overruns the array.
-        cubes = new GameObject[50];
+        cubes = new GameObject[numberObj];
         for (int i = 0; i < numberObj; i++)
         {
-            cubes[i] = Instantiate(Vizualization) as GameObject;
+            cubes[i] = Instantiate(Vizualization);
             cubes[i].transform.SetParent(this.transform, false);
         }
     }

@@ -79,8 +79,7 @@ public class ChoosePianoScreen : SSController
 			for (int j = parentPanel.childCount - 1; j >= 0; j--)
 				parentPanel.GetChild (j).Recycle ();
 
-		foreach (PianoModel pfb in pianoIntrusment.listPiano) {
-			PianoModel p = pfb;
+		foreach (PianoModel p in pianoIntrusment.listPiano) {
 			Transform toggleObj = Intrustmentprefab.Spawn ().transform;
 			toggleObj.SetParent (parentPanel, false);
 			toggleObj.localPosition = new Vector2 (0, i);

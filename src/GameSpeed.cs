@@ -7,7 +7,7 @@ public enum GameSpeed
 	/// All speeds are negative: slow is -2, standard -3 and fast -4, so a faster speed has a more
 	/// negative value.
 	/// </summary>
-	slow = 2 * -1,
-	standard = 3 * -1,
-	fast = 4 * -1
+	slow = -2,
+	standard = -3,
+	fast = -4
 }

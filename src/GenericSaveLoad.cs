@@ -17,8 +17,7 @@ public static class GenericSaveLoad {
 		if (data != null) {
 			FullSerializer.fsData serializedData;
 			FileUtilities.JSONSerializer.TrySerialize<T>(data, out serializedData);
-			string json ;
-			json = serializedData.ToString();
+			string json = serializedData.ToString();
 			FileUtilities.SaveFile(UTF8Encoding.UTF8.GetBytes(json), fileName, false);
 			
 		}
@@ -39,7 +38,7 @@ public static class GenericSaveLoad {
 		T loadedData = default(T);
 					
 		FullSerializer.fsData fsLoadedData = FullSerializer.fsJsonParser.Parse(json);
-		FullSerializer.fsResult result = FileUtilities.JSONSerializer.TryDeserialize(fsLoadedData, ref loadedData); 
+		FileUtilities.JSONSerializer.TryDeserialize(fsLoadedData, ref loadedData); 
 		return loadedData;
 	}
 

@@ -67,14 +67,12 @@ public static class PianoUtils
 
     public static string getiPhoneDocumentsPath(string folder, string fileName, string extension)
     {
-        string path = string.Empty;
         // Example: folder "cache", fileName "song" and extension "json" give persistentDataPath +
         // "/cache/song.json". An empty folder adds no slash, and an empty fileName drops both the
         // extension and its dot.
         folder += (!folder.Trim().Equals(string.Empty)) ? "/" : string.Empty;
         extension = (!fileName.Trim().Equals(string.Empty)) ? "."+extension : string.Empty;
-        path = Application.persistentDataPath + "/" + folder + fileName + extension;
-        return path;
+        return Application.persistentDataPath + "/" + folder + fileName + extension;
     }
 	
 	public static bool checkFileExited(string folder, string fileName, string extension) {
@@ -107,9 +105,8 @@ public static class PianoUtils
 
 	public static string[] GetMySongs(string folder) 
 	{
-		string path = string.Empty;
         string[] listFile = null;
-		path = Application.persistentDataPath + "/" + folder;
+		string path = Application.persistentDataPath + "/" + folder;
 			
 		if (Directory.Exists(path)) {
 			listFile = Directory.GetFiles(path);
@@ -147,23 +144,19 @@ public static class PianoUtils
 	
 	public static bool FolderExited(string folderName)
 	{
-		string path = string.Empty;    
-		path = Application.persistentDataPath + "/" + folderName;
+		string path = Application.persistentDataPath + "/" + folderName;
 		return Directory.Exists(path);
 	}
 	
 	public static string GetFolderPath(string folderName)
 	{
-		string path = string.Empty;    
-		path = Application.persistentDataPath + "/" + folderName;
+		string path = Application.persistentDataPath + "/" + folderName;
 		return path;
 	}
 	
 	public static byte[] GetRandomFileInDirectory(string folder) 
 	{
-		string path = string.Empty;    
-		
-		path = Application.persistentDataPath + "/" + folder;
+		string path = Application.persistentDataPath + "/" + folder;
 		if (!Directory.Exists(path)) return null;
 		string[] listFile = Directory.GetFiles(path);
 		
@@ -182,8 +175,7 @@ public static class PianoUtils
 	
 	public static string[] GetAllFileInDireectory(string folderRequets) 
 	{
-		string path = string.Empty;   
-		path = Application.persistentDataPath + "/" + folderRequets;
+		string path = Application.persistentDataPath + "/" + folderRequets;
 		if (!Directory.Exists(path)) return null;
 		return Directory.GetFiles(path);	
 	} 

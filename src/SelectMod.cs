@@ -67,7 +67,7 @@ public class SelectMod : SSController
 		SharedData.rank = currRank;
 			string gameSpeed = "slow";
 			foreach (var item in toggleGroup.ActiveToggles()) {
-				gameSpeed = item.name.ToString ();
+				gameSpeed = item.name;
 			}
 			SharedData.gameSpeed = (GameSpeed)System.Enum.Parse (typeof(GameSpeed), gameSpeed);
 			//make pop up wait for load scene master song

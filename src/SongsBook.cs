@@ -326,7 +326,7 @@ public class SongsBook : SSController
 	{
 		try
 		{
-			if (!(category != currCategory))
+			if (category == currCategory)
 			{
 				return;
 			}

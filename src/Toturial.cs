@@ -138,7 +138,7 @@ public class Toturial : MonoBehaviour
 		screenWidthInUnit = (ScreenBoundingBox.Instance.Right.position.x - ScreenBoundingBox.Instance.Left.position.x) * screenArea;
 		distancePerNoteUnit = screenWidthInUnit / (maxNote - minNote);
 
-		halfNumNote = ((float)(maxNote - minNote)) * 0.5f;
+		halfNumNote = (maxNote - minNote) * 0.5f;
 
 		distanceTillPerfectLine = perfectLine.position.y;
 
@@ -183,10 +183,8 @@ public class Toturial : MonoBehaviour
 		if (indexNote < 5) {
 			playTutorial = false;
 			tap = false;
-			var px = combo.transform.position.y;
-			if (px <= scoreDotTop.position.y) {
-				var pzz = combo.transform.position.y;
-				if (pzz >= scoreDotBottom.position.y) {
+			if (combo.transform.position.y <= scoreDotTop.position.y) {
+				if (combo.transform.position.y >= scoreDotBottom.position.y) {
 					if (combo.NumNoteExisted == 1) {
 						CheckFigure ();
 						CheckTooFar (combo);
@@ -287,7 +285,7 @@ public class Toturial : MonoBehaviour
 
 	public void CheckTooFar (NoteCombo combo)
 	{
-		var mousePos = (Vector2)ScreenBoundingBox.Instance.targetCamera.ScreenToWorldPoint (new Vector2 (Input.mousePosition.x, Input.mousePosition.y));
+		var mousePos = ScreenBoundingBox.Instance.targetCamera.ScreenToWorldPoint (new Vector2 (Input.mousePosition.x, Input.mousePosition.y));
 		if (Mathf.Abs (combo.NoteLocation - mousePos.x) > 3f) {
 			tap = false;
 		} else {

@@ -34,8 +34,7 @@ namespace Caltevia.Games.MagicPiano
 
 				NoteCombo combo;
 				if (!comboList.ContainsKey (timeKey)) {
-					var iTempGameObject = noteComboPrefab.Spawn (noteContainer);
-					combo = iTempGameObject.GetComponent<NoteCombo> ();
+					combo = noteComboPrefab.Spawn (noteContainer).GetComponent<NoteCombo> ();
 					combo.transform.localPosition = Vector3.zero;
 					comboList.Add (timeKey, combo);
 				} else {
@@ -78,7 +77,7 @@ namespace Caltevia.Games.MagicPiano
 					if (indexNote == 1) {
 						pos.x = 0f;
 					} else {
-						pos.x = (((float)notesDatas [i].nodeID) - (float)minNote - halfNumNote) * distancePerNoteUnit * 0.6f;
+						pos.x = (notesDatas [i].nodeID - minNote - halfNumNote) * distancePerNoteUnit * 0.6f;
 					}
 
 					pos.y = 0f;
